@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System;
+using System.Collections.Generic;
 using System.Xml.Serialization;
 using Welvevio.DataRecall.BusinessLayer.Categories;
 
@@ -133,12 +134,29 @@ namespace Welvevio.DataRecall.BusinessLayer
 
         /// <summary>
         /// Replacing the list does not move the ListChanged handler to the new list and raises no
-        /// CategoryChanged.
+        /// CategoryChanged. XmlSerializer goes through SerializedFields instead.
         /// </summary>
+        [XmlIgnore]
         public BindingList<Field> Fields
         {
             get { return _fields; }
             set { _fields = value; }
+        }
+
+        /// <summary>
+        /// The fields as they are written to and read from XML. Reading replaces the fields that a
+        /// template's constructor put in, where adding to them would list each field twice.
+        /// </summary>
+        [XmlArray("Fields")]
+        public Field[] SerializedFields
+        {
+            get { return new List<Field>(_fields).ToArray(); }
+            set
+            {
+                _fields.Clear();
+                foreach (Field field in value)
+                    _fields.Add(field);
+            }
         }
 
         public BindingList<Entry> Entries

@@ -1,0 +1,224 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using Welvevio.DataRecall.BusinessLayer;
+using Welvevio.DataRecall.BusinessLayer.Categories;
+using Welvevio.DataRecall.BusinessLayer.Export;
+using Welvevio.DataRecall.BusinessLayer.Logging;
+using Welvevio.DataRecall.BusinessLayer.Security;
+using Xunit;
+
+namespace Welvevio.DataRecall.Tests
+{
+    public class BusinessLayerTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "drtests-" + Guid.NewGuid().ToString("N"));
+
+        public BusinessLayerTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        /// <summary>A document with a Login and a HomeLoan category, two entries in all.</summary>
+        internal static Document Sample()
+        {
+            Document doc = new Document();
+            doc.FileDescription = "mine";
+            Login login = new Login();
+            login.Entries.Add(MakeEntry(login, "Mail", "mail", "bob", "s3cret"));
+            HomeLoan loan = new HomeLoan();
+            loan.Entries.Add(MakeEntry(loan, "House", "First Bank"));
+            doc.Categories.Add(login);
+            doc.Categories.Add(loan);
+            return doc;
+        }
+
+        internal static Entry MakeEntry(Category category, string title, params string[] values)
+        {
+            Entry entry = new Entry(title);
+            for (int i = 0; i < category.Fields.Count; i++)
+            {
+                Value value = new Value(category.Fields[i].Name, category.Fields[i].Type);
+                value.FieldValue = i < values.Length ? values[i] : "";
+                entry.Values.Add(value);
+            }
+            return entry;
+        }
+
+        private static void AssertSample(Document doc)
+        {
+            Assert.NotNull(doc);
+            Assert.Equal("mine", doc.FileDescription);
+            Assert.IsType<Login>(doc.Categories[0]);
+            Assert.IsType<HomeLoan>(doc.Categories[1]);
+            Assert.Equal(3, doc.Categories[0].Fields.Count);
+            Entry mail = doc.Categories[0].Entries.Single();
+            Assert.Equal("Mail", mail.Title);
+            Assert.Equal(new[] { "bob", "s3cret" }, mail.Values.Skip(1).Select(v => v.FieldValue));
+            Assert.Equal("First Bank", doc.Categories[1].Entries.Single().Values[0].FieldValue);
+        }
+
+        [Fact]
+        public void SavedDocumentOpensWithItsCategoriesAndEntries()
+        {
+            string file = Path.Combine(_folder, "plain.drc");
+            Sample().Save(file);
+
+            Assert.DoesNotContain("s3cret", File.ReadAllText(file));
+            AssertSample(Document.Open(file));
+        }
+
+        [Fact]
+        public void PasswordDocumentOpensOnlyWithItsPassword()
+        {
+            string file = Path.Combine(_folder, "secret.drc");
+            Document doc = Sample();
+            doc.IsPasswordRequired = true;
+            doc.Password = "pw";
+            doc.Save(file);
+
+            Assert.Null(Document.Open(file));
+            Assert.Null(Document.Open(file, "wrong"));
+            AssertSample(Document.Open(file, "pw"));
+        }
+
+        [Fact]
+        public void DocumentRoundTripsThroughString()
+        {
+            Document doc = Sample();
+            doc.Password = "pw";
+
+            AssertSample(Document.OpenFromString(doc.SaveToString(), "pw"));
+        }
+
+        [Fact]
+        public void CombineAddsNewCategoriesAndEntriesAndSkipsSameTitles()
+        {
+            Document mine = Sample();
+            Document other = Sample();
+            Login login = (Login)other.Categories[0];
+            login.Entries[0].Values[1].FieldValue = "changed";
+            login.Entries.Add(MakeEntry(login, "Bank", "bank", "alice"));
+            other.Categories.Add(new Stock());
+
+            mine.Combine(other);
+
+            Assert.Equal(3, mine.Categories.Count);
+            Assert.IsType<Stock>(mine.Categories[2]);
+            Assert.Equal(new[] { "Mail", "Bank" }, mine.Categories[0].Entries.Select(e => e.Title));
+            Assert.Equal("bob", mine.Categories[0].Entries[0].Values[1].FieldValue);
+            Assert.Single(mine.Categories[1].Entries);
+        }
+
+        [Fact]
+        public void UndoGoesBackToTheSavedState()
+        {
+            Document doc = Sample();
+            doc.SaveState();
+            doc.Categories[0].Entries.Add(new Entry("Later"));
+            doc.Categories.RemoveAt(1);
+
+            doc.Undo();
+
+            Assert.Equal(2, doc.Categories.Count);
+            Assert.Equal(new[] { "Mail" }, doc.Categories[0].Entries.Select(e => e.Title));
+            Assert.Equal("s3cret", doc.Categories[0].Entries[0].Values[2].FieldValue);
+        }
+
+        [Fact]
+        public void FieldEditsFollowIntoEntries()
+        {
+            Category login = Sample().Categories[0];
+            Entry entry = login.Entries[0];
+
+            Field pin = login.AddField("Pin", FieldType.Plaintext);
+            Assert.Equal("Pin", entry.Values.Last().Name);
+
+            login.ChangeFieldType(pin, FieldType.Password);
+            Assert.Equal(FieldType.Password, entry.Values.Last().Type);
+
+            login.DeleteField(login.Fields.First(f => f.Name == "User Name"));
+            Assert.Equal(new[] { "Description", "Password", "Pin" }, login.Fields.Select(f => f.Name));
+            Assert.Equal(new[] { "Description", "Password", "Pin" }, entry.Values.Select(v => v.Name));
+        }
+
+        [Fact]
+        public void ExportsWriteEveryEntry()
+        {
+            List<Category> categories = Sample().Categories.ToList();
+            IExport[] exports = { new CSVExport(), new HTMLExport(), new XMLExport() };
+            foreach (IExport export in exports)
+            {
+                export.TargetFile = Path.Combine(_folder, "out." + export.DefaultExtension);
+                export.Export(categories);
+            }
+
+            string[] csv = File.ReadAllLines(exports[0].TargetFile);
+            Assert.Equal(2, csv.Length);
+            Assert.StartsWith("Logins", csv[0]);
+            Assert.Contains("Password:s3cret", csv[0]);
+            Assert.EndsWith("Password:s3cret", csv[0]);
+
+            string html = File.ReadAllText(exports[1].TargetFile);
+            Assert.Contains("<td>Mail</td>", html);
+            Assert.Contains("Lending Institution:First Bank", html);
+
+            XmlDocument xml = new XmlDocument();
+            xml.Load(exports[2].TargetFile);
+            Assert.Equal(2, xml.GetElementsByTagName("Entry").Count);
+            Assert.Contains("s3cret", xml.OuterXml);
+        }
+
+        [Fact]
+        public void LogWritesHeaderOnceAndEachEntry()
+        {
+            string file = Path.Combine(_folder, "Logs", "test.log");
+            LogToFileAttribute log = new LogToFileAttribute(file);
+
+            log.Log("first", EntryType.Info);
+            log.Log("second", EntryType.Warning);
+
+            string text = File.ReadAllText(file);
+            Assert.Equal(1, text.Split(new[] { "Platform : " }, StringSplitOptions.None).Length - 1);
+            Assert.Contains("Info entry : ", text);
+            Assert.Contains("\tfirst", text);
+            Assert.Contains("Warning entry : ", text);
+            Assert.Contains("\tsecond", text);
+        }
+
+        [Fact]
+        public void ChangesMarkDirtyAndSaveOrOpenClearsIt()
+        {
+            string file = Path.Combine(_folder, "dirty.drc");
+            Document doc = Sample();
+            doc.Save(file);
+            Assert.False(doc.IsDitry);
+
+            doc.Categories[0].Entries.Add(new Entry("New"));
+            Assert.True(doc.IsDitry);
+
+            Document opened = Document.Open(file);
+            Assert.False(opened.IsDitry);
+            opened.Categories.RemoveAt(0);
+            Assert.True(opened.IsDitry);
+        }
+
+        [Fact]
+        public void DecryptGivesEmptyForNothingAndNoPlainTextForAWrongKey()
+        {
+            Assert.Equal("", CryptoHelper.Decrypt(null));
+            Assert.Equal("", CryptoHelper.Decrypt(""));
+            Assert.Equal("", CryptoHelper.Decrypt("not cipher text"));
+            string cipher = CryptoHelper.Encrypt("true", null);
+            Assert.Equal("true", CryptoHelper.Decrypt(cipher, null));
+            Assert.NotEqual("true", CryptoHelper.Decrypt(cipher));
+        }
+    }
+}
