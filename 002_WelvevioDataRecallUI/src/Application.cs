@@ -457,7 +457,7 @@ namespace Welvevio.DataRecall.UI
             if (fontName != null)
                 _fontName = fontName.ToString();
 
-            object fontColor = Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall\\FontAndColor", "FontColor", "1Black");
+            object fontColor = Registry.GetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall\\FontAndColor", "FontColor", "Black");
             if (fontColor != null)
                 _fontColor = fontColor.ToString();
 

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -59,6 +60,7 @@ namespace Welvevio.DataRecall.Tests
                 App.ActiveCategory.Entries.Add(new Entry("Added"));
                 Assert.Equal("Added", tree.Nodes[0].Nodes[1].Text);
 
+                Assert.True(tree.ForeColor.IsKnownColor);
                 App.FontSize = 12;
                 Assert.Equal(12, (int)tree.Font.Size);
                 App.FontSize = 8;
