@@ -661,6 +661,7 @@ namespace Welvevio.DataRecall.UI
             this.btamp.Size = new System.Drawing.Size(24, 24);
             this.btamp.TabIndex = 0;
             this.btamp.Text = "`";
+            this.btamp.Click += new System.EventHandler(this.bt_Click);
             // 
             // btsemicolon
             // 
