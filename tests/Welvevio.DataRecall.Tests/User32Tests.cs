@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using App = Welvevio.DataRecall.UI.Application;
+
+namespace Welvevio.DataRecall.Tests
+{
+    /// <summary>
+    /// The program's clipboard commands and idle timers, which reach the window system through
+    /// user32 (the libuser32 stand-in under Mono).
+    /// </summary>
+    public class User32Tests
+    {
+        /// <summary>A top-level window that records the threads of the WM_PAINTs it gets while the clipboard flag is up.</summary>
+        private class Window : Form
+        {
+            public readonly List<int> PaintThreads = new List<int>();
+
+            protected override void WndProc(ref Message m)
+            {
+                if (m.Msg == 0x0F && App.NeedToClearClipboard)
+                    PaintThreads.Add(Thread.CurrentThread.ManagedThreadId);
+                base.WndProc(ref m);
+            }
+        }
+
+        [Fact]
+        public void CopyAndPasteWorkOnTheFocusedTextBox()
+        {
+            Ui.Run(() =>
+            {
+                Form form = new Form();
+                TextBox source = new TextBox { Text = "card 4711" };
+                TextBox target = new TextBox { Top = 30 };
+                form.Controls.AddRange(new Control[] { source, target });
+                form.Show();
+
+                source.Focus();
+                source.Select(5, 4);
+                App.Copy();
+                target.Focus();
+                App.Paste();
+
+                Assert.Equal("4711", target.Text);
+            });
+        }
+
+        [Fact]
+        public void CutInAGridCopiesTheSelectedRowsValue()
+        {
+            Ui.Run(() =>
+            {
+                Form form = new Form();
+                DataGridView grid = new DataGridView
+                {
+                    SelectionMode = DataGridViewSelectionMode.FullRowSelect,
+                    AllowUserToAddRows = false
+                };
+                grid.Columns.Add("Field", "Field");
+                grid.Columns.Add("Type", "Type");
+                grid.Columns.Add("Value", "Value");
+                grid.Rows.Add("Name", "Text", "Ann");
+                grid.Rows.Add("PIN", "Password", "1234");
+                form.Controls.Add(grid);
+                form.Show();
+
+                grid.Focus();
+                grid.ClearSelection();
+                grid.Rows[1].Selected = true;
+                App.Cut();
+
+                Assert.Equal("1234", Clipboard.GetText());
+            });
+        }
+
+        [Fact]
+        public void ClearClipboardTimerWakesTheMainWindowOnItsThread()
+        {
+            Window main = null;
+            Window other = null;
+            int uiThread = RunClearClipboardTimer(() =>
+            {
+                other = new Window { Text = "Preferences" };
+                other.Show();
+                main = new Window { Text = "Data Recall  2.0" };
+                main.Show();
+                other.Activate();
+            }, () => main.PaintThreads.Count > 0);
+
+            Assert.NotEmpty(main.PaintThreads);
+            Assert.All(main.PaintThreads, thread => Assert.Equal(uiThread, thread));
+            Assert.Empty(other.PaintThreads);
+        }
+
+        [Fact]
+        public void ClearClipboardTimerOnlySetsTheFlagWhenNoCaptionMatchesExactly()
+        {
+            Window single = null;
+            RunClearClipboardTimer(() =>
+            {
+                single = new Window { Text = "Data Recall 2.0" };
+                single.Show();
+            }, () => false);
+
+            Assert.Empty(single.PaintThreads);
+        }
+
+        /// <summary>
+        /// Shows the windows, lets one idle pass arm a one-second clipboard timer and checks that
+        /// it sets the flag; then pumps messages until done() or three seconds pass. Mono raises
+        /// Idle on every pass of its message loop (about every 15 ms), and each pass rearms the
+        /// timer, so the UI thread stays out of the loop until the timer has fired. Returns the
+        /// UI thread's id.
+        /// </summary>
+        private static int RunClearClipboardTimer(Action show, Func<bool> done)
+        {
+            int uiThread = 0;
+            Ui.Run(() =>
+            {
+                uiThread = Thread.CurrentThread.ManagedThreadId;
+                show();
+                System.Windows.Forms.Application.DoEvents();
+                App.NeedToClearClipboard = false;
+                App.AutoClearClipboardTime = 1;
+                try
+                {
+                    System.Windows.Forms.Application.RaiseIdle(EventArgs.Empty);
+                    Assert.True(SpinWait.SpinUntil(() => App.NeedToClearClipboard, 5000));
+                    Stopwatch waited = Stopwatch.StartNew();
+                    while (!done() && waited.Elapsed < TimeSpan.FromSeconds(3))
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        Thread.Sleep(10);
+                    }
+                }
+                finally
+                {
+                    App.AutoClearClipboardTime = -1;
+                    App.NeedToClearClipboard = false;
+                }
+            });
+            return uiThread;
+        }
+    }
+}
