@@ -15,7 +15,7 @@ namespace Welvevio.DataRecall.UI
     /// <summary>
     /// Contains information file operations and events
     /// </summary>
-    public class Application
+    public class Application : IMessageFilter
     {
 
         #region Member
@@ -46,6 +46,7 @@ namespace Welvevio.DataRecall.UI
         private System.Threading.Timer _closeDocumentTimer;
         private System.Threading.Timer _clearClipboardTimer;
         private bool _timersEnabled;
+        private bool _inputSinceIdle;
 
         private bool _needToClearClipboard;
         private bool _needToCloseDocument;
@@ -352,6 +353,7 @@ namespace Welvevio.DataRecall.UI
 
             LoadSettings();
             System.Windows.Forms.Application.Idle += new EventHandler(Application_Idle);
+            System.Windows.Forms.Application.AddMessageFilter(this);
             // Both timers are created stopped (Infinite, Infinite) and are armed only by the idle
             // handler.
             _closeDocumentTimer = new System.Threading.Timer(new TimerCallback(OnCloseDocumentTimer), null, Timeout.Infinite, Timeout.Infinite);
@@ -367,12 +369,17 @@ namespace Welvevio.DataRecall.UI
 
         /// <summary>
         /// Runs whenever the UI message queue empties, so every burst of user activity pushes both
-        /// deadlines back. Each idle pass first stops any armed timers and then rearms them with
-        /// the full interval, which means the document closes only after that much time with no
-        /// idle pass in between.
+        /// deadlines back. An idle pass after keyboard or mouse input (or the first one) stops any
+        /// armed timers and then rearms them with the full interval, which means the document
+        /// closes only after that much time with no input. Idle passes without input, which Mono
+        /// raises many times a second, leave the timers running.
         /// </summary>
         private void Application_Idle(object sender, EventArgs e)
         {
+            if (_timersEnabled && !_inputSinceIdle)
+                return;
+            _inputSinceIdle = false;
+
             if (_timersEnabled)
             {
                 _closeDocumentTimer.Change(Timeout.Infinite, Timeout.Infinite);
@@ -397,6 +404,16 @@ namespace Welvevio.DataRecall.UI
                 _clearClipboardTimer.Change(TimeSpan.FromSeconds(_autoClearClipboardTime), TimeSpan.FromSeconds(0));
             }
 
+        }
+
+        /// <summary>
+        /// Notes keyboard and mouse input for the next idle pass; lets every message through.
+        /// </summary>
+        public bool PreFilterMessage(ref Message m)
+        {
+            if ((m.Msg >= 0x100 && m.Msg <= 0x109) || (m.Msg >= 0x200 && m.Msg <= 0x20E))
+                _inputSinceIdle = true;
+            return false;
         }
 
         /// <summary>

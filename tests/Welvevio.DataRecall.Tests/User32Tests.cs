@@ -109,11 +109,9 @@ namespace Welvevio.DataRecall.Tests
         }
 
         /// <summary>
-        /// Shows the windows, lets one idle pass arm a one-second clipboard timer and checks that
-        /// it sets the flag; then pumps messages until done() or three seconds pass. Mono raises
-        /// Idle on every pass of its message loop (about every 15 ms), and each pass rearms the
-        /// timer, so the UI thread stays out of the loop until the timer has fired. Returns the
-        /// UI thread's id.
+        /// Shows the windows; after mouse input, one idle pass arms a one-second clipboard timer,
+        /// which must set the flag while idle passes (without input) go on; then pumps messages
+        /// until done() or three seconds pass. Returns the UI thread's id.
         /// </summary>
         private static int RunClearClipboardTimer(Action show, Func<bool> done)
         {
@@ -127,9 +125,17 @@ namespace Welvevio.DataRecall.Tests
                 App.AutoClearClipboardTime = 1;
                 try
                 {
-                    System.Windows.Forms.Application.RaiseIdle(EventArgs.Empty);
-                    Assert.True(SpinWait.SpinUntil(() => App.NeedToClearClipboard, 5000));
+                    Message input = Message.Create(IntPtr.Zero, 0x200, IntPtr.Zero, IntPtr.Zero);
+                    App.Instance.PreFilterMessage(ref input);
                     Stopwatch waited = Stopwatch.StartNew();
+                    while (!App.NeedToClearClipboard && waited.Elapsed < TimeSpan.FromSeconds(5))
+                    {
+                        System.Windows.Forms.Application.RaiseIdle(EventArgs.Empty);
+                        System.Windows.Forms.Application.DoEvents();
+                        Thread.Sleep(10);
+                    }
+                    Assert.True(App.NeedToClearClipboard);
+                    waited.Restart();
                     while (!done() && waited.Elapsed < TimeSpan.FromSeconds(3))
                     {
                         System.Windows.Forms.Application.DoEvents();
