@@ -59,8 +59,6 @@ namespace Welvevio.DataRecall.BusinessLayer
         /// </summary>
         public Document()
         {
-            // Only this initial list is hooked up, so a list assigned through Categories later
-            // raises no change events.
             _categories.ListChanged += new ListChangedEventHandler(_categories_ListChanged);
         }
 
@@ -108,8 +106,13 @@ namespace Welvevio.DataRecall.BusinessLayer
             }
             set
             {
-                // Replaces the list without moving the ListChanged handler over to the new list.
+                // The handlers move to the new list and its categories, so later changes to them
+                // still mark the document changed.
+                _categories.ListChanged -= new ListChangedEventHandler(_categories_ListChanged);
                 _categories = value;
+                _categories.ListChanged += new ListChangedEventHandler(_categories_ListChanged);
+                foreach (Category category in _categories)
+                    category.CategoryChanged += new EventHandler(Document_CategoryChanged);
             }
         }
 
