@@ -65,9 +65,13 @@ namespace Welvevio.DataRecall.Tests
                 Assert.Equal(12, (int)tree.Font.Size);
                 App.FontSize = 8;
 
+                Clipboard.SetText("secret");
+                App.NeedToClearClipboard = true;
                 App.NeedToCloseDocument = true;
                 form.Invalidate();
                 System.Windows.Forms.Application.DoEvents();
+                Assert.False(App.NeedToClearClipboard);
+                Assert.False(Clipboard.ContainsText());
                 Assert.Null(App.Document);
                 Assert.Empty(tree.Nodes);
             });
