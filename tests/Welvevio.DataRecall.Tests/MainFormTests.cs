@@ -14,14 +14,19 @@ namespace Welvevio.DataRecall.Tests
 {
     public class MainFormTests
     {
-        /// <summary>Saves the sample document under the data folder and opens it in the program.</summary>
-        internal static string OpenSample(string name)
+        /// <summary>Saves the document under the data folder as name.drc and opens it in the program.</summary>
+        internal static string OpenThroughProgram(Document document, string name)
         {
             App.CloseDocument();
             string file = App.ApplicationDataFolder + name + ".drc";
-            BusinessLayerTests.Sample().Save(file);
+            document.Save(file);
             App.OpenDocument(file);
             return file;
+        }
+
+        private static string OpenSample(string name)
+        {
+            return OpenThroughProgram(BusinessLayerTests.Sample(), name);
         }
 
         private static MainForm ShowMain()

@@ -25,24 +25,15 @@ namespace Welvevio.DataRecall.Tests
         private static void OpenSample()
         {
             Category logins = new Login(), banks = new BankAccount();
-            logins.Entries.Add(NewEntry(logins, "Web mail", "kept in the blue folder", "", "bob"));
-            logins.Entries.Add(NewEntry(logins, "Forum", "", "", "alice"));
-            banks.Entries.Add(NewEntry(banks, "Savings", "", "BlueBank", "1234"));
-            banks.Entries.Add(NewEntry(banks, "Blue Card", "", "Red Bank"));
+            logins.Entries.Add(BusinessLayerTests.MakeEntry(logins, "Web mail", "", "bob"));
+            logins.Entries[0].Note = "kept in the blue folder";
+            logins.Entries.Add(BusinessLayerTests.MakeEntry(logins, "Forum", "", "alice"));
+            banks.Entries.Add(BusinessLayerTests.MakeEntry(banks, "Savings", "BlueBank", "1234"));
+            banks.Entries.Add(BusinessLayerTests.MakeEntry(banks, "Blue Card", "Red Bank"));
             Document document = new Document();
             document.Categories.Add(logins);
             document.Categories.Add(banks);
-            document.Save(SampleFile);
-            Application.CloseDocument();
-            Application.OpenDocument(SampleFile);
-        }
-
-        private static Entry NewEntry(Category category, string title, string note, params string[] values)
-        {
-            Entry entry = new Entry(title) { Note = note };
-            for (int i = 0; i < category.Fields.Count; i++)
-                entry.Values.Add(new Value(category.Fields[i].Name, category.Fields[i].Type) { FieldValue = i < values.Length ? values[i] : "" });
-            return entry;
+            MainFormTests.OpenThroughProgram(document, "Tools");
         }
 
         private static Control Get(Form form, string name)

@@ -41,14 +41,11 @@ namespace Welvevio.DataRecall.Tests
         /// <summary>Opens, through the program, a saved password-less document with one login entry.</summary>
         private static void OpenDocument(string entryTitle)
         {
-            Application.CloseDocument();
             Document document = new Document();
-            document.FileName = Application.ApplicationDataFolder + Guid.NewGuid() + ".drc";
             Login logins = new Login();
             logins.Entries.Add(new Entry(entryTitle));
             document.Categories.Add(logins);
-            document.Save();
-            Application.OpenDocument(document.FileName);
+            MainFormTests.OpenThroughProgram(document, Guid.NewGuid().ToString());
         }
 
         private static string CheckVersionMessage()
