@@ -83,6 +83,27 @@ namespace Welvevio.DataRecall.Tests
         }
 
         [Fact]
+        public void PreferencesHideTheActionPanel()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = ShowMain();
+                Control actions = Ui.All(form).First(c => c.Name == "pnlActions");
+                Assert.True(actions.Visible);
+                Ui.Expect<PreferencesForm>(f =>
+                {
+                    Ui.All(f).OfType<CheckBox>().First(c => c.Name == "chkShowActionPanel").Checked = false;
+                    Ui.Click(f, "OK");
+                });
+                Find<MenuStrip>(form).Items.Cast<ToolStripMenuItem>().First(i => i.Text == "&Tools").DropDownItems
+                    .Cast<ToolStripItem>().First(i => i.Text == "&Preferences...").PerformClick();
+
+                Assert.False(actions.Visible);
+                App.ShowActionPanel = true;
+            });
+        }
+
+        [Fact]
         public void PrintPreviewsTheActiveCategory()
         {
             Ui.Run(() =>
