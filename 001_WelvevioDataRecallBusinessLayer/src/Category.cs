@@ -1,55 +1,11 @@
 using System.ComponentModel;
 using System;
-using System.Collections.Generic;
-using System.Xml.Serialization;
-using Welvevio.DataRecall.BusinessLayer.Categories;
 
 namespace Welvevio.DataRecall.BusinessLayer
 {
     /// <summary>
-    /// This class represents a Category within the DataRecall application. The templates in
-    /// Categories are named here so that XmlSerializer writes and reads them wherever a list of
-    /// categories is serialized.
+    /// This class represents a Category within the DataRecall application. 
     /// </summary>
-    [XmlInclude(typeof(AccessCode))]
-    [XmlInclude(typeof(AccountNumber))]
-    [XmlInclude(typeof(Anniversary))]
-    [XmlInclude(typeof(Appointment))]
-    [XmlInclude(typeof(AutoInsurance))]
-    [XmlInclude(typeof(AutoLoan))]
-    [XmlInclude(typeof(Automobile))]
-    [XmlInclude(typeof(BankAccount))]
-    [XmlInclude(typeof(Bill))]
-    [XmlInclude(typeof(CallingCard))]
-    [XmlInclude(typeof(ClothingSize))]
-    [XmlInclude(typeof(CombinationLock))]
-    [XmlInclude(typeof(ContactInformation))]
-    [XmlInclude(typeof(CreditCardInformation))]
-    [XmlInclude(typeof(DriverLicense))]
-    [XmlInclude(typeof(EmailClientBased))]
-    [XmlInclude(typeof(EmailWebBased))]
-    [XmlInclude(typeof(EmergencyNumber))]
-    [XmlInclude(typeof(HealthInsurance))]
-    [XmlInclude(typeof(HomeInsurance))]
-    [XmlInclude(typeof(HomeLoan))]
-    [XmlInclude(typeof(InvestmentAccount))]
-    [XmlInclude(typeof(LifeInsurance))]
-    [XmlInclude(typeof(Login))]
-    [XmlInclude(typeof(Meeting))]
-    [XmlInclude(typeof(MembershipInformation))]
-    [XmlInclude(typeof(MerchantAccount))]
-    [XmlInclude(typeof(PassportInformation))]
-    [XmlInclude(typeof(PersonalIdentificationNumber))]
-    [XmlInclude(typeof(Prescription))]
-    [XmlInclude(typeof(Product))]
-    [XmlInclude(typeof(RetirementAccount))]
-    [XmlInclude(typeof(SecurityAlarmCode))]
-    [XmlInclude(typeof(SocialSecurityNumber))]
-    [XmlInclude(typeof(Software))]
-    [XmlInclude(typeof(Stock))]
-    [XmlInclude(typeof(VoiceMailSystem))]
-    [XmlInclude(typeof(WarrantyInformation))]
-    [XmlInclude(typeof(WebsiteAddressandLogin))]
 	public class Category
 	{
         #region Fields
@@ -134,29 +90,12 @@ namespace Welvevio.DataRecall.BusinessLayer
 
         /// <summary>
         /// Replacing the list does not move the ListChanged handler to the new list and raises no
-        /// CategoryChanged. XmlSerializer goes through SerializedFields instead.
+        /// CategoryChanged.
         /// </summary>
-        [XmlIgnore]
         public BindingList<Field> Fields
         {
             get { return _fields; }
             set { _fields = value; }
-        }
-
-        /// <summary>
-        /// The fields as they are written to and read from XML. Reading replaces the fields that a
-        /// template's constructor put in, where adding to them would list each field twice.
-        /// </summary>
-        [XmlArray("Fields")]
-        public Field[] SerializedFields
-        {
-            get { return new List<Field>(_fields).ToArray(); }
-            set
-            {
-                _fields.Clear();
-                foreach (Field field in value)
-                    _fields.Add(field);
-            }
         }
 
         public BindingList<Entry> Entries

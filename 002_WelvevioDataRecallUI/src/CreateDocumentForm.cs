@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Linq;
 using System.Windows.Forms;
 using Welvevio.DataRecall.BusinessLayer;
 
@@ -32,18 +31,16 @@ namespace Welvevio.DataRecall.UI
 
         /// <summary>
         /// Creates a new instance of the <see cref="CreateDocumentForm"/> class, listing one
-        /// instance of every template in the business layer's Categories namespace, by name.
+        /// instance of every template in the business layer's Categories namespace, sorted by name.
         /// </summary>
         public CreateDocumentForm()
         {
             InitializeComponent();
 
-            foreach (Category template in typeof(Category).Assembly.GetTypes()
-                .Where(t => t.Namespace == "Welvevio.DataRecall.BusinessLayer.Categories" && t.IsSubclassOf(typeof(Category)))
-                .Select(t => (Category)Activator.CreateInstance(t))
-                .OrderBy(c => c.Name))
+            foreach (Type type in typeof(Category).Assembly.GetTypes())
             {
-                clbCategories.Items.Add(template);
+                if (type.Namespace == "Welvevio.DataRecall.BusinessLayer.Categories" && type.IsSubclassOf(typeof(Category)))
+                    clbCategories.Items.Add(Activator.CreateInstance(type));
             }
         }
 
@@ -84,15 +81,24 @@ namespace Welvevio.DataRecall.UI
         }
 
         /// <summary>
-        /// Gets a new list of the ticked templates, in the order shown.
+        /// Gets a new list of plain categories made from the ticked templates, in the order shown:
+        /// each with the template's name, description, icon and fields.
         /// </summary>
         public BindingList<Category> Categories
         {
             get
             {
                 BindingList<Category> categories = new BindingList<Category>();
-                foreach (Category category in clbCategories.CheckedItems)
+                foreach (Category template in clbCategories.CheckedItems)
+                {
+                    Category category = new Category();
+                    category.Name = template.Name;
+                    category.Description = template.Description;
+                    category.IconName = template.IconName;
+                    foreach (Field field in template.Fields)
+                        category.AddField(field.Name, field.Type);
                     categories.Add(category);
+                }
                 return categories;
             }
         }
@@ -193,6 +199,7 @@ namespace Welvevio.DataRecall.UI
             this.clbCategories.Location = new System.Drawing.Point(12, 112);
             this.clbCategories.Name = "clbCategories";
             this.clbCategories.Size = new System.Drawing.Size(379, 214);
+            this.clbCategories.Sorted = true;
             this.clbCategories.TabIndex = 8;
             // 
             // btnOK

@@ -222,7 +222,7 @@ namespace Welvevio.DataRecall.UI
             {
                 export.Export(new List<Category>(Application.Document.Categories));
             }
-            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is ArgumentException)
+            catch (Exception ex)
             {
                 MessageBox.Show("Cannot export to " + txtFile.Text + ": " + ex.Message, "Data Recall",
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
