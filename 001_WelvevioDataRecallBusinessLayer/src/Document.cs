@@ -17,7 +17,7 @@ namespace Welvevio.DataRecall.BusinessLayer
         /// This will be used as a backup for the undo functionality
         /// </summary>
         [XmlIgnore()]
-        private BindingList<Category> _lastDocumentState = new BindingList<Category>();
+        private BindingList<Category> _lastDocumentState;
 
         /// <summary>
         /// An in-memory list of all categories
@@ -551,6 +551,10 @@ namespace Welvevio.DataRecall.BusinessLayer
         /// </summary>
         public void Undo()
         {
+            // Nothing to go back to until SaveState has run: the document stays as it is.
+            if (_lastDocumentState == null)
+                return;
+
             // Clear all of the categories
             _categories.Clear();
 

@@ -555,13 +555,13 @@ namespace Welvevio.DataRecall.UI
         {
             Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall", "AutoClearClipboardTime", _instance._autoClearClipboardTime, RegistryValueKind.DWord);
             Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall", "AutoCloseDocumentTime", _instance._autoCloseDocumentTime, RegistryValueKind.DWord);
-            Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall", "ClearClipboardOnExit", _instance._clearClipboardOnExit ? 1 : 0, RegistryValueKind.DWord);
+            Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall", "ClearClipboardOnExit", _instance._clearClipboardOnExit, RegistryValueKind.DWord);
             Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall", "AppData",
                 CryptoHelper.Encrypt(_instance._registered.ToString()), RegistryValueKind.String);
             Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall\\FontAndColor", "FontName", _instance._fontName, RegistryValueKind.String);
             Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall\\FontAndColor", "FontColor", _instance._fontColor, RegistryValueKind.String);
             Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall\\FontAndColor", "FontSize", _instance._fontSize.ToString(), RegistryValueKind.String);
-            Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall\\View", "ShowActionPanel", _instance._showActionPanel ? 1 : 0, RegistryValueKind.DWord);
+            Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall\\View", "ShowActionPanel", _instance._showActionPanel, RegistryValueKind.DWord);
             Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\Welvevio\\DataRecall", "UserName", _instance._userName, RegistryValueKind.String);
 
         }
@@ -1009,7 +1009,11 @@ namespace Welvevio.DataRecall.UI
 
         public static void VisitDataRecallWebsite()
         {
-            Process.Start("http:\\\\www.welvevio.com");
+            // Mono cannot open an address itself on Unix; the desktop's opener can.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "http://www.welvevio.com");
+            else
+                Process.Start("http://www.welvevio.com");
         }
 
         public static void ShowAbout()

@@ -384,6 +384,8 @@ namespace Welvevio.DataRecall.UI
             lstCategories.SelectedIndex = lstCategories.Items.Add(category);
             txtCategoryName.Text = "";
             txtCategoryDescription.Text = "";
+            // The new category's fields come next, so Enter now adds a field.
+            this.AcceptButton = this.btnAddField;
             txtFieldName.Focus();
         }
 
@@ -409,11 +411,21 @@ namespace Welvevio.DataRecall.UI
 
         /// <summary>
         /// Adds a field of the chosen type; every entry of the category gets an empty value for it.
+        /// A name the category already has is refused: values are matched to fields by name.
         /// </summary>
         private void btnAddField_Click(object sender, EventArgs e)
         {
             if (txtFieldName.Text.Trim() == "")
                 return;
+            foreach (Field field in SelectedCategory.Fields)
+            {
+                if (field.Name == txtFieldName.Text.Trim())
+                {
+                    MessageBox.Show("The category " + SelectedCategory.Name + " already has a field named " + field.Name + ".",
+                        "Data Recall", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+            }
 
             SelectedCategory.AddField(txtFieldName.Text.Trim(), (FieldType)cboFieldType.SelectedItem);
             _changed = true;

@@ -82,13 +82,13 @@ namespace Welvevio.DataRecall.UI
         {
             InitializeComponent();
 
-            Application.DocumentOpened += Application_DocumentChanged;
-            Application.DocumentChanged += Application_DocumentChanged;
-            Application.DocumentClosed += Application_DocumentChanged;
-            Application.ActiveCategoryChanged += Application_ActiveCategoryChanged;
-            Application.ActiveEntryChanged += Application_ActiveEntryChanged;
-            Application.PasswordsVisibleChanged += Application_PasswordsVisibleChanged;
-            Application.StyleChanged += Application_StyleChanged;
+            Application.DocumentOpened += new EventHandler(Application_DocumentChanged);
+            Application.DocumentChanged += new EventHandler(Application_DocumentChanged);
+            Application.DocumentClosed += new EventHandler(Application_DocumentChanged);
+            Application.ActiveCategoryChanged += new EventHandler<CategoryEventArgs>(Application_ActiveCategoryChanged);
+            Application.ActiveEntryChanged += new EventHandler(Application_ActiveEntryChanged);
+            Application.PasswordsVisibleChanged += new EventHandler(Application_PasswordsVisibleChanged);
+            Application.StyleChanged += new EventHandler(Application_StyleChanged);
 
             ApplyStyle();
             pnlActions.Visible = Application.ShowActionPanel;
@@ -98,13 +98,13 @@ namespace Welvevio.DataRecall.UI
         {
             if (disposing)
             {
-                Application.DocumentOpened -= Application_DocumentChanged;
-                Application.DocumentChanged -= Application_DocumentChanged;
-                Application.DocumentClosed -= Application_DocumentChanged;
-                Application.ActiveCategoryChanged -= Application_ActiveCategoryChanged;
-                Application.ActiveEntryChanged -= Application_ActiveEntryChanged;
-                Application.PasswordsVisibleChanged -= Application_PasswordsVisibleChanged;
-                Application.StyleChanged -= Application_StyleChanged;
+                Application.DocumentOpened -= new EventHandler(Application_DocumentChanged);
+                Application.DocumentChanged -= new EventHandler(Application_DocumentChanged);
+                Application.DocumentClosed -= new EventHandler(Application_DocumentChanged);
+                Application.ActiveCategoryChanged -= new EventHandler<CategoryEventArgs>(Application_ActiveCategoryChanged);
+                Application.ActiveEntryChanged -= new EventHandler(Application_ActiveEntryChanged);
+                Application.PasswordsVisibleChanged -= new EventHandler(Application_PasswordsVisibleChanged);
+                Application.StyleChanged -= new EventHandler(Application_StyleChanged);
             }
             base.Dispose(disposing);
         }
@@ -675,7 +675,8 @@ namespace Welvevio.DataRecall.UI
 
         private void miAddEntry_Click(object sender, EventArgs e)
         {
-            if (Application.Document != null && Application.ActiveCategory != null)
+            // The active category may be one of a document that was closed or undone.
+            if (Application.Document != null && Application.Document.Categories.Contains(Application.ActiveCategory))
                 Application.AddEntry(Application.ActiveCategory);
         }
 
@@ -764,21 +765,21 @@ namespace Welvevio.DataRecall.UI
             }
 
             /// <summary>Gets the entry's title.</summary>
-            [Print("Title", 150)]
+            [Print("Title", 140)]
             public string Title
             {
                 get { return _title; }
             }
 
             /// <summary>Gets the entry's values, one "Name: value" line each.</summary>
-            [Print("Values", 330)]
+            [Print("Values", 320)]
             public string Values
             {
                 get { return _values; }
             }
 
             /// <summary>Gets the entry's note.</summary>
-            [Print("Note", 170)]
+            [Print("Note", 160)]
             public string Note
             {
                 get { return _note; }

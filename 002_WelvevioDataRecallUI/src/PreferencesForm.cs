@@ -139,6 +139,7 @@ namespace Welvevio.DataRecall.UI
             // 
             // cbFontColor
             // 
+            this.cbFontColor.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbFontColor.Location = new System.Drawing.Point(112, 64);
             this.cbFontColor.Name = "cbFontColor";
             this.cbFontColor.Size = new System.Drawing.Size(200, 21);

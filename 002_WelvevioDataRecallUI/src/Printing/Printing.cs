@@ -599,6 +599,9 @@ namespace Welvevio.DataRecall.UI.Printing
             {
                 PrintPreviewDialog printPreviewDlg = new PrintPreviewDialog();
 
+                // Mono's preview keeps the controller that an earlier preview left on the
+                // document and then draws nothing; without one, each preview sets its own.
+                printDocument.PrintController = null;
                 printPreviewDlg.Document = printDocument;
 
                 try
