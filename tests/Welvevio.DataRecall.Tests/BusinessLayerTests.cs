@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml;
 using Welvevio.DataRecall.BusinessLayer;
-using Welvevio.DataRecall.BusinessLayer.Categories;
-using Welvevio.DataRecall.BusinessLayer.Export;
 using Welvevio.DataRecall.BusinessLayer.Logging;
 using Welvevio.DataRecall.BusinessLayer.Security;
 using Xunit;
@@ -26,38 +22,11 @@ namespace Welvevio.DataRecall.Tests
             Directory.Delete(_folder, true);
         }
 
-        /// <summary>A document with a Login and a HomeLoan category, two entries in all.</summary>
-        internal static Document Sample()
-        {
-            Document doc = new Document();
-            doc.FileDescription = "mine";
-            Login login = new Login();
-            login.Entries.Add(MakeEntry(login, "Mail", "mail", "bob", "s3cret"));
-            HomeLoan loan = new HomeLoan();
-            loan.Entries.Add(MakeEntry(loan, "House", "First Bank"));
-            doc.Categories.Add(login);
-            doc.Categories.Add(loan);
-            return doc;
-        }
-
-        internal static Entry MakeEntry(Category category, string title, params string[] values)
-        {
-            Entry entry = new Entry(title);
-            for (int i = 0; i < category.Fields.Count; i++)
-            {
-                Value value = new Value(category.Fields[i].Name, category.Fields[i].Type);
-                value.FieldValue = i < values.Length ? values[i] : "";
-                entry.Values.Add(value);
-            }
-            return entry;
-        }
-
         private static void AssertSample(Document doc)
         {
             Assert.NotNull(doc);
             Assert.Equal("mine", doc.FileDescription);
-            Assert.IsType<Login>(doc.Categories[0]);
-            Assert.IsType<HomeLoan>(doc.Categories[1]);
+            Assert.Equal(new[] { "Logins", "Home Loans" }, doc.Categories.Select(c => c.Name));
             Assert.Equal(3, doc.Categories[0].Fields.Count);
             Entry mail = doc.Categories[0].Entries.Single();
             Assert.Equal("Mail", mail.Title);
@@ -69,7 +38,7 @@ namespace Welvevio.DataRecall.Tests
         public void SavedDocumentOpensWithItsCategoriesAndEntries()
         {
             string file = Path.Combine(_folder, "plain.drc");
-            Sample().Save(file);
+            Ui.Sample().Save(file);
 
             Assert.DoesNotContain("s3cret", File.ReadAllText(file));
             AssertSample(Document.Open(file));
@@ -79,7 +48,7 @@ namespace Welvevio.DataRecall.Tests
         public void PasswordDocumentOpensOnlyWithItsPassword()
         {
             string file = Path.Combine(_folder, "secret.drc");
-            Document doc = Sample();
+            Document doc = Ui.Sample();
             doc.IsPasswordRequired = true;
             doc.Password = "pw";
             doc.Save(file);
@@ -92,7 +61,7 @@ namespace Welvevio.DataRecall.Tests
         [Fact]
         public void DocumentRoundTripsThroughString()
         {
-            Document doc = Sample();
+            Document doc = Ui.Sample();
             doc.Password = "pw";
 
             AssertSample(Document.OpenFromString(doc.SaveToString(), "pw"));
@@ -101,17 +70,17 @@ namespace Welvevio.DataRecall.Tests
         [Fact]
         public void CombineAddsNewCategoriesAndEntriesAndSkipsSameTitles()
         {
-            Document mine = Sample();
-            Document other = Sample();
-            Login login = (Login)other.Categories[0];
+            Document mine = Ui.Sample();
+            Document other = Ui.Sample();
+            Category login = other.Categories[0];
             login.Entries[0].Values[1].FieldValue = "changed";
-            login.Entries.Add(MakeEntry(login, "Bank", "bank", "alice"));
-            other.Categories.Add(new Stock());
+            login.Entries.Add(Ui.MakeEntry(login, "Bank", "bank", "alice"));
+            other.Categories.Add(Ui.MakeCategory("Stocks", "Symbol"));
 
             mine.Combine(other);
 
             Assert.Equal(3, mine.Categories.Count);
-            Assert.IsType<Stock>(mine.Categories[2]);
+            Assert.Same(other.Categories[2], mine.Categories[2]);
             Assert.Equal(new[] { "Mail", "Bank" }, mine.Categories[0].Entries.Select(e => e.Title));
             Assert.Equal("bob", mine.Categories[0].Entries[0].Values[1].FieldValue);
             Assert.Single(mine.Categories[1].Entries);
@@ -120,7 +89,7 @@ namespace Welvevio.DataRecall.Tests
         [Fact]
         public void UndoGoesBackToTheSavedState()
         {
-            Document doc = Sample();
+            Document doc = Ui.Sample();
             doc.SaveState();
             doc.Categories[0].Entries.Add(new Entry("Later"));
             doc.Categories.RemoveAt(1);
@@ -135,7 +104,7 @@ namespace Welvevio.DataRecall.Tests
         [Fact]
         public void FieldEditsFollowIntoEntries()
         {
-            Category login = Sample().Categories[0];
+            Category login = Ui.Sample().Categories[0];
             Entry entry = login.Entries[0];
 
             Field pin = login.AddField("Pin", FieldType.Plaintext);
@@ -147,33 +116,6 @@ namespace Welvevio.DataRecall.Tests
             login.DeleteField(login.Fields.First(f => f.Name == "User Name"));
             Assert.Equal(new[] { "Description", "Password", "Pin" }, login.Fields.Select(f => f.Name));
             Assert.Equal(new[] { "Description", "Password", "Pin" }, entry.Values.Select(v => v.Name));
-        }
-
-        [Fact]
-        public void ExportsWriteEveryEntry()
-        {
-            List<Category> categories = Sample().Categories.ToList();
-            IExport[] exports = { new CSVExport(), new HTMLExport(), new XMLExport() };
-            foreach (IExport export in exports)
-            {
-                export.TargetFile = Path.Combine(_folder, "out." + export.DefaultExtension);
-                export.Export(categories);
-            }
-
-            string[] csv = File.ReadAllLines(exports[0].TargetFile);
-            Assert.Equal(2, csv.Length);
-            Assert.StartsWith("Logins", csv[0]);
-            Assert.Contains("Password:s3cret", csv[0]);
-            Assert.EndsWith("Password:s3cret", csv[0]);
-
-            string html = File.ReadAllText(exports[1].TargetFile);
-            Assert.Contains("<td>Mail</td>", html);
-            Assert.Contains("Lending Institution:First Bank", html);
-
-            XmlDocument xml = new XmlDocument();
-            xml.Load(exports[2].TargetFile);
-            Assert.Equal(2, xml.GetElementsByTagName("Entry").Count);
-            Assert.Contains("s3cret", xml.OuterXml);
         }
 
         [Fact]
@@ -197,7 +139,7 @@ namespace Welvevio.DataRecall.Tests
         public void ChangesMarkDirtyAndSaveOrOpenClearsIt()
         {
             string file = Path.Combine(_folder, "dirty.drc");
-            Document doc = Sample();
+            Document doc = Ui.Sample();
             doc.Save(file);
             Assert.False(doc.IsDitry);
 

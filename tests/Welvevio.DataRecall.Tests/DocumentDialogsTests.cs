@@ -22,20 +22,6 @@ namespace Welvevio.DataRecall.Tests
             return App.ApplicationDataFolder + Guid.NewGuid().ToString("N") + ".drc";
         }
 
-        /// <summary>Saves a file holding one Logins entry titled "Mail".</summary>
-        private static string SaveFile(string password)
-        {
-            Document document = new Document();
-            document.FileName = NewFileName();
-            document.IsPasswordRequired = password != null;
-            document.Password = password;
-            Category logins = new Login();
-            logins.Entries.Add(new Entry("Mail"));
-            document.Categories.Add(logins);
-            document.Save();
-            return document.FileName;
-        }
-
         /// <summary>Answers File > New: the file, a description, a password unless null, the templates to tick.</summary>
         private static void ExpectCreate(string fileName, string password, params string[] templates)
         {
@@ -56,6 +42,21 @@ namespace Welvevio.DataRecall.Tests
             });
         }
 
+        /// <summary>How many dark pixels the button draws inside its border: its caption.</summary>
+        private static int Ink(Button button)
+        {
+            int dark = 0;
+            using (Bitmap image = new Bitmap(button.Width, button.Height))
+            {
+                button.DrawToBitmap(image, new Rectangle(Point.Empty, button.Size));
+                for (int x = 4; x < button.Width - 4; x++)
+                    for (int y = 4; y < button.Height - 4; y++)
+                        if (image.GetPixel(x, y).GetBrightness() < 0.4f)
+                            dark++;
+            }
+            return dark;
+        }
+
         [Fact]
         public void CreateDocument_SavesTheNamedFileWithItsPasswordAndTickedTemplates()
         {
@@ -71,7 +72,11 @@ namespace Welvevio.DataRecall.Tests
             Assert.Null(Document.Open(file));
             Document reopened = Document.Open(file, "pw 1");
             Assert.Equal("My records", reopened.FileDescription);
-            Assert.Equal(new[] { typeof(BankAccount), typeof(Login) }, reopened.Categories.Select(c => c.GetType()));
+            Assert.Equal(new[] { "Bank Accounts", "Logins" }, reopened.Categories.Select(c => c.Name));
+            Category logins = reopened.Categories[1];
+            Assert.Equal(typeof(Category), logins.GetType());
+            Assert.Equal(new Login().Fields.Select(f => f.Name + f.Type), logins.Fields.Select(f => f.Name + f.Type));
+            Assert.Equal(new Login().IconName, logins.IconName);
         }
 
         [Fact]
@@ -118,8 +123,9 @@ namespace Welvevio.DataRecall.Tests
         [Fact]
         public void OpenDocument_TakesThePasswordTypedPartlyOnTheVirtualKeyboard()
         {
-            string file = SaveFile("abC d1");
+            string file = Ui.SaveFile("abC d1");
             Point expectedAt = Point.Empty, keyboardAt = Point.Empty;
+            int captionInk = 0;
             VirtualKeyboardForm keyboard = null;
             Ui.Run(() =>
             {
@@ -135,6 +141,7 @@ namespace Welvevio.DataRecall.Tests
                 {
                     keyboard = k;
                     keyboardAt = k.Location;
+                    captionInk = Ink(Ui.All(k).OfType<Button>().Single(b => b.Text == "q"));
                     expectedAt = new Point(login.Left, login.Bottom);
                     Ui.All(k).OfType<CheckBox>().Single(c => c.Text == "Shift").Checked = true;
                     foreach (string key in new[] { "c", "Space", "d", "1" })
@@ -145,6 +152,7 @@ namespace Welvevio.DataRecall.Tests
             });
 
             Assert.Equal(expectedAt, keyboardAt);
+            Assert.True(captionInk > 0, "the key's caption is not drawn");
             Assert.False(keyboard.Visible);
             Assert.Equal(file, App.Document.FileName);
             Assert.Equal("Mail", App.Document.Categories[0].Entries.Single().Title);
@@ -153,7 +161,7 @@ namespace Welvevio.DataRecall.Tests
         [Fact]
         public void OpenDocument_WithAWrongPassword_SaysItCannotOpenAndLogsIt()
         {
-            string file = SaveFile("right");
+            string file = Ui.SaveFile("right");
             string message = null;
             Ui.Run(() =>
             {
@@ -175,7 +183,7 @@ namespace Welvevio.DataRecall.Tests
         [Fact]
         public void OpenDocument_WithoutAPassword_OpensWithoutAsking()
         {
-            string file = SaveFile(null);
+            string file = Ui.SaveFile(null);
             Ui.Run(() =>
             {
                 App.CloseDocument();

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Welvevio.DataRecall.BusinessLayer;
-using Welvevio.DataRecall.BusinessLayer.Categories;
 using Welvevio.DataRecall.UI;
 using Xunit;
 using App = Welvevio.DataRecall.UI.Application;
@@ -16,31 +15,17 @@ namespace Welvevio.DataRecall.Tests
     /// </summary>
     public class EditorAndSyncTests
     {
-        /// <summary>Saves the document as a password-less file named name in a new folder under the
-        /// test's home and opens it.</summary>
-        private static Document Open(Document document, string name)
+        /// <summary>Opens, through the program, a document with a Logins category holding these
+        /// entries, saved as name.drc in the folder (the data folder unless given).</summary>
+        private static Document OpenLogins(string name, string folder, params string[] titles)
         {
-            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Documents", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            document.FileName = Path.Combine(folder, name);
-            document.Save();
-            App.CloseDocument();
-            App.OpenDocument(document.FileName);
-            return App.Document;
-        }
-
-        private static Document WithEntries(Category category, params string[] titles)
-        {
+            Category logins = Ui.MakeCategory("Logins", "Description", "User Name", "Password");
             foreach (string title in titles)
-            {
-                Entry entry = new Entry(title);
-                foreach (Field field in category.Fields)
-                    entry.Values.Add(new Value(field.Name, field.Type));
-                category.Entries.Add(entry);
-            }
+                logins.Entries.Add(Ui.MakeEntry(logins, title));
             Document document = new Document();
-            document.Categories.Add(category);
-            return document;
+            document.Categories.Add(logins);
+            Ui.OpenThroughProgram(document, name, folder);
+            return App.Document;
         }
 
         private static T Find<T>(Control form, string name) where T : Control
@@ -54,7 +39,7 @@ namespace Welvevio.DataRecall.Tests
             string seen = null;
             Ui.Run(() =>
             {
-                Open(WithEntries(new Login()), "refused.drc");
+                OpenLogins("refused", null);
                 Ui.ExpectMessageBox("OK", text => seen = text);
                 App.ShowCategoryEditor(false);
             });
@@ -67,7 +52,7 @@ namespace Welvevio.DataRecall.Tests
             string seen = null;
             Ui.Run(() =>
             {
-                Open(WithEntries(new Login()), "refused.drc");
+                OpenLogins("refused", null);
                 Ui.ExpectMessageBox("OK", text => seen = text);
                 App.ShowActiveSyncSinchronizationForm();
             });
@@ -83,82 +68,102 @@ namespace Welvevio.DataRecall.Tests
             string petsDescription = null;
             bool petsLeft = true;
             FieldType?[] added = null, retyped = null, deleted = null;
-            int changes = 0, changesBeforeOK = -1;
-            // Stands in for the main window, whose DocumentOpened handler makes Application pass
-            // the document's changes on.
-            EventHandler opened = (s, e) => { };
-            EventHandler changed = (s, e) => changes++;
-            App.DocumentOpened += opened;
-            App.DocumentChanged += changed;
-            try
+            string refused = null;
+            int passwordsAfterRefusal = 0;
+            Ui.Run(() =>
             {
-                Ui.Run(() =>
+                document = OpenLogins("editor", null, "Mail", "Bank");
+                // Posted, so that the timer answering the message boxes can run meanwhile.
+                Ui.Expect<CategoryEditorForm>(f => f.BeginInvoke(new Action(() =>
                 {
-                    document = Open(WithEntries(new Login(), "Mail", "Bank"), "editor.drc");
-                    // Posted, so that the timer answering the message boxes can run meanwhile.
-                    Ui.Expect<CategoryEditorForm>(f => f.BeginInvoke(new Action(() =>
-                    {
-                        Find<TextBox>(f, "txtCategoryName").Text = "Pets";
-                        Find<TextBox>(f, "txtCategoryDescription").Text = "Vets";
-                        Ui.Click(f, "Add Category");
-                        petsDescription = document.Categories.Single(c => c.Name == "Pets").Description;
-                        Ui.Click(f, "Delete Category");
-                        petsLeft = document.Categories.Any(c => c.Name == "Pets");
+                    Find<TextBox>(f, "txtCategoryName").Text = "Pets";
+                    Find<TextBox>(f, "txtCategoryDescription").Text = "Vets";
+                    Ui.Click(f, "Add Category");
+                    petsDescription = document.Categories.Single(c => c.Name == "Pets").Description;
+                    Ui.Click(f, "Delete Category");
+                    petsLeft = document.Categories.Any(c => c.Name == "Pets");
 
-                        // Field edits in a template category raise nothing by themselves.
-                        changes = 0;
-                        Find<ListBox>(f, "lstCategories").SelectedIndex = 0;
-                        ComboBox type = Find<ComboBox>(f, "cboFieldType");
-                        ListView fields = Find<ListView>(f, "lvFields");
-                        Find<TextBox>(f, "txtFieldName").Text = "Expires";
-                        type.SelectedItem = FieldType.Date;
-                        Ui.Click(f, "Add Field");
-                        added = types("Expires");
-                        fields.Items.Cast<ListViewItem>().Single(i => i.Text == "Expires").Selected = true;
-                        type.SelectedItem = FieldType.Password;
-                        Ui.Click(f, "Change Type");
-                        retyped = types("Expires");
-                        fields.Items.Cast<ListViewItem>().Single(i => i.Text == "Expires").Selected = true;
-                        Ui.Click(f, "Delete Field");
-                        deleted = types("Expires");
-                        changesBeforeOK = changes;
-                        Ui.Click(f, "OK");
-                    })));
-                    Ui.ExpectMessageBox("Yes");
-                    Ui.ExpectMessageBox("Yes");
-                    using (CategoryEditorForm form = new CategoryEditorForm(false))
-                        Assert.Equal(DialogResult.OK, form.ShowDialog());
-                });
-            }
-            finally
-            {
-                App.DocumentOpened -= opened;
-                App.DocumentChanged -= changed;
-            }
+                    Find<ListBox>(f, "lstCategories").SelectedIndex = 0;
+                    ComboBox type = Find<ComboBox>(f, "cboFieldType");
+                    ListView fields = Find<ListView>(f, "lvFields");
+                    Find<TextBox>(f, "txtFieldName").Text = "Expires";
+                    type.SelectedItem = FieldType.Date;
+                    Ui.Click(f, "Add Field");
+                    added = types("Expires");
+                    Find<TextBox>(f, "txtFieldName").Text = "Password";
+                    Ui.Click(f, "Add Field");
+                    passwordsAfterRefusal = document.Categories[0].Entries.Sum(en => en.Values.Count(v => v.Name == "Password"))
+                        + document.Categories[0].Fields.Count(fd => fd.Name == "Password");
+                    fields.Items.Cast<ListViewItem>().Single(i => i.Text == "Expires").Selected = true;
+                    type.SelectedItem = FieldType.Password;
+                    Ui.Click(f, "Change Type");
+                    retyped = types("Expires");
+                    fields.Items.Cast<ListViewItem>().Single(i => i.Text == "Expires").Selected = true;
+                    Ui.Click(f, "Delete Field");
+                    deleted = types("Expires");
+                    Ui.Click(f, "OK");
+                })));
+                Ui.ExpectMessageBox("Yes");
+                Ui.ExpectMessageBox("OK", text => refused = text);
+                Ui.ExpectMessageBox("Yes");
+                using (CategoryEditorForm form = new CategoryEditorForm(false))
+                    Assert.Equal(DialogResult.OK, form.ShowDialog());
+            });
             Assert.Equal("Vets", petsDescription);
             Assert.False(petsLeft);
             Assert.Equal(new FieldType?[] { FieldType.Date, FieldType.Date }, added);
             Assert.Equal(new FieldType?[] { FieldType.Password, FieldType.Password }, retyped);
             Assert.Equal(new FieldType?[] { null, null }, deleted);
             Assert.DoesNotContain(document.Categories[0].Fields, fd => fd.Name == "Expires");
-            Assert.Equal(0, changesBeforeOK);
-            Assert.True(changes > 0);
+            Assert.Contains("already has a field named Password", refused);
+            Assert.Equal(document.Categories[0].Entries.Count + 1, passwordsAfterRefusal);
             Assert.True(document.IsDitry);
+        }
+
+        [Fact]
+        public void NewCategoryTakesItsNameAndThenAFieldWithEnter()
+        {
+            Category added = null;
+            Ui.Run(() =>
+            {
+                Document document = OpenLogins("new", null);
+                Ui.Expect<CategoryEditorForm>(f =>
+                {
+                    Find<TextBox>(f, "txtCategoryName").Text = "Pets";
+                    PressEnter(Find<TextBox>(f, "txtCategoryName"));
+                    Find<TextBox>(f, "txtFieldName").Text = "Vet";
+                    PressEnter(Find<TextBox>(f, "txtFieldName"));
+                    added = document.Categories.Last();
+                    f.Close();
+                });
+                using (CategoryEditorForm form = new CategoryEditorForm(true))
+                    form.ShowDialog();
+            });
+            Assert.Equal("Pets", added.Name);
+            Assert.Equal(new[] { "Vet" }, added.Fields.Select(fd => fd.Name));
+        }
+
+        /// <summary>Hands the control a key press of Enter, as the message loop does.</summary>
+        private static void PressEnter(Control control)
+        {
+            Message key = Message.Create(control.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
+            control.PreProcessMessage(ref key);
         }
 
         [Fact]
         public void ActiveSyncSendsAndReceivesThroughTheDevice()
         {
-            string name = Guid.NewGuid().ToString("N") + ".drc";
+            string name = Guid.NewGuid().ToString("N");
             Document first = null;
             Ui.Run(() =>
             {
-                first = Open(WithEntries(new Login(), "Mail"), name);
+                first = OpenLogins(name, null, "Mail");
                 Sync("Send");
 
                 // A second copy of the same file elsewhere takes the device's copy, gains an
                 // entry and sends it back.
-                Document second = Open(new Document(), name);
+                Ui.OpenThroughProgram(new Document(), name, App.ApplicationDataFolder + "Copy" + Path.DirectorySeparatorChar);
+                Document second = App.Document;
                 Sync("Receive");
                 second.Categories.Single().Entries.Add(new Entry("Bank"));
                 Sync("Send");
@@ -179,7 +184,7 @@ namespace Welvevio.DataRecall.Tests
             Document document = null;
             Ui.Run(() =>
             {
-                document = Open(WithEntries(new Login(), "Mail"), Guid.NewGuid().ToString("N") + ".drc");
+                document = OpenLogins(Guid.NewGuid().ToString("N"), null, "Mail");
                 Sync("Receive", () => Ui.ExpectMessageBox("OK", text => seen = text));
             });
             Assert.Contains("Cannot open \\My Documents\\", seen);

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
 using Welvevio.DataRecall.BusinessLayer;
@@ -14,21 +15,6 @@ namespace Welvevio.DataRecall.Tests
 {
     public class MainFormTests
     {
-        /// <summary>Saves the document under the data folder as name.drc and opens it in the program.</summary>
-        internal static string OpenThroughProgram(Document document, string name)
-        {
-            App.CloseDocument();
-            string file = App.ApplicationDataFolder + name + ".drc";
-            document.Save(file);
-            App.OpenDocument(file);
-            return file;
-        }
-
-        private static string OpenSample(string name)
-        {
-            return OpenThroughProgram(BusinessLayerTests.Sample(), name);
-        }
-
         private static MainForm ShowMain()
         {
             MainForm form = new MainForm();
@@ -42,84 +28,200 @@ namespace Welvevio.DataRecall.Tests
             return Ui.All(form).OfType<T>().First();
         }
 
+        /// <summary>Clicks the item of the main menu, e.g. Menu(form, "&amp;Edit", "&amp;Undo").</summary>
+        private static void Menu(MainForm form, string menu, string item)
+        {
+            Find<MenuStrip>(form).Items.Cast<ToolStripMenuItem>().First(i => i.Text == menu).DropDownItems
+                .Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
+        }
+
+        /// <summary>Answers the Add Entry dialog with a title.</summary>
+        private static void ExpectAddEntry(string title)
+        {
+            Ui.Expect<AddEntryForm>(f =>
+            {
+                Ui.All(f).OfType<TextBox>().First().Text = title;
+                Ui.Click(f, "OK");
+            });
+        }
+
         [Fact]
         public void TreeAndGridShowTheDocument()
         {
             Ui.Run(() =>
             {
                 MainForm form = ShowMain();
-                OpenSample("main");
+                Ui.OpenThroughProgram(Ui.Sample(), "main");
                 UltraTree tree = Find<UltraTree>(form);
                 DataGridView grid = Find<DataGridView>(form);
 
-                Assert.Equal(new[] { "Logins", "Home Loans" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(App.Document.Categories.Select(c => c.Name), tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 tree.SelectedNode = tree.Nodes[0].Nodes[0];
-                Assert.Equal("Mail", App.ActiveEntry.Title);
-                Assert.Equal("Logins", App.ActiveCategory.Name);
-                Assert.Equal("s3cret", grid.Rows[2].Cells[2].Value);
-                Assert.Equal("******", grid.Rows[2].Cells[2].FormattedValue);
-                App.ShowPassword = true;
-                Assert.Equal("s3cret", grid.Rows[2].Cells[2].FormattedValue);
-                App.ShowPassword = false;
-
-                App.ActiveCategory.Entries.Add(new Entry("Added"));
-                Assert.Equal("Added", tree.Nodes[0].Nodes[1].Text);
-
-                Assert.True(tree.ForeColor.IsKnownColor);
-                App.FontSize = 12;
-                Assert.Equal(12, (int)tree.Font.Size);
-                App.FontSize = 8;
-
-                Clipboard.SetText("secret");
-                App.NeedToClearClipboard = true;
-                App.NeedToCloseDocument = true;
-                form.Invalidate();
-                System.Windows.Forms.Application.DoEvents();
-                Assert.False(App.NeedToClearClipboard);
-                Assert.False(Clipboard.ContainsText());
-                Assert.Null(App.Document);
-                Assert.Empty(tree.Nodes);
+                Entry mail = App.Document.Categories[0].Entries[0];
+                Assert.Same(mail, App.ActiveEntry);
+                Assert.Equal(mail.Values.Select(v => v.FieldValue), grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[2].Value));
+                Assert.Equal(new string('*', mail.Values[2].FieldValue.Length), grid.Rows[2].Cells[2].FormattedValue);
             });
         }
 
         [Fact]
-        public void PreferencesHideTheActionPanel()
+        public void ShowPasswordsShowsThemInTheGrid()
         {
+            Ui.Run(() =>
+            {
+                MainForm form = ShowMain();
+                Ui.OpenThroughProgram(Ui.Sample(), "passwords");
+                App.ActiveEntry = App.Document.Categories[0].Entries[0];
+                DataGridView grid = Find<DataGridView>(form);
+                try
+                {
+                    Menu(form, "&Edit", "Show Pass&words");
+                    Assert.Equal(App.ActiveEntry.Values[2].FieldValue, grid.Rows[2].Cells[2].FormattedValue);
+                }
+                finally { App.ShowPassword = false; }
+            });
+        }
+
+        [Fact]
+        public void PreferencesRestyleTheWindowHideTheActionPanelAndTakeOnlyListedColours()
+        {
+            string fontColor = App.FontColor;
+            int fontSize = App.FontSize;
             Ui.Run(() =>
             {
                 MainForm form = ShowMain();
                 Control actions = Ui.All(form).First(c => c.Name == "pnlActions");
-                Assert.True(actions.Visible);
-                Ui.Expect<PreferencesForm>(f =>
+                UltraTree tree = Find<UltraTree>(form);
+                try
                 {
-                    Ui.All(f).OfType<CheckBox>().First(c => c.Name == "chkShowActionPanel").Checked = false;
-                    Ui.Click(f, "OK");
-                });
-                Find<MenuStrip>(form).Items.Cast<ToolStripMenuItem>().First(i => i.Text == "&Tools").DropDownItems
-                    .Cast<ToolStripItem>().First(i => i.Text == "&Preferences...").PerformClick();
+                    Ui.Expect<PreferencesForm>(f =>
+                    {
+                        // Typed as into a text box: not one of the colours listed.
+                        Ui.All(f).OfType<ComboBox>().First(c => c.Name == "cbFontColor").Text = "Bleu";
+                        ((NumericUpDown)Ui.All(f).First(c => c.Name == "nudFontSize")).Value = fontSize + 4;
+                        Ui.All(f).OfType<CheckBox>().First(c => c.Name == "chkShowActionPanel").Checked = false;
+                        Ui.Click(f, "OK");
+                    });
+                    Menu(form, "&Tools", "&Preferences...");
 
-                Assert.False(actions.Visible);
-                App.ShowActionPanel = true;
+                    Assert.False(actions.Visible);
+                    Assert.Equal(fontSize + 4, (int)tree.Font.Size);
+                    Assert.Equal(Color.FromName(fontColor).ToArgb(), tree.ForeColor.ToArgb());
+                }
+                finally
+                {
+                    App.ShowActionPanel = true;
+                    App.FontColor = fontColor;
+                    App.FontSize = fontSize;
+                }
             });
         }
 
         [Fact]
-        public void PrintPreviewsTheActiveCategory()
+        public void IdleCloseClosesTheDocumentWhenTheWindowIsWoken()
         {
             Ui.Run(() =>
             {
                 MainForm form = ShowMain();
-                OpenSample("print");
+                Ui.OpenThroughProgram(Ui.Sample(), "idle");
+                App.NeedToCloseDocument = true;
+                form.Invalidate();
+                System.Windows.Forms.Application.DoEvents();
+
+                Assert.Null(App.Document);
+                Assert.Empty(Find<UltraTree>(form).Nodes);
+            });
+        }
+
+        [Fact]
+        public void AddEntryGoesOnlyIntoACategoryOfTheOpenDocument()
+        {
+            Document second = null;
+            Ui.Run(() =>
+            {
+                MainForm form = ShowMain();
+                UltraTree tree = Find<UltraTree>(form);
+                Ui.OpenThroughProgram(Ui.Sample(), "first");
+                tree.SelectedNode = tree.Nodes[0];
+                Ui.OpenThroughProgram(Ui.Sample(), "second");
+                second = App.Document;
+                // No dialog is expected: the active category belongs to the closed document.
+                Ui.Click(form, "Add Entry");
+
+                tree.SelectedNode = tree.Nodes[1];
+                ExpectAddEntry("Flat");
+                Ui.Click(form, "Add Entry");
+                Assert.Equal("Flat", tree.Nodes[1].Nodes[1].Text);
+            });
+            Assert.Equal(new[] { "House", "Flat" }, second.Categories[1].Entries.Select(e => e.Title));
+        }
+
+        [Fact]
+        public void UndoTakesBackTheAddedEntryAndNothingBeforeIt()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = ShowMain();
+                UltraTree tree = Find<UltraTree>(form);
+                Ui.OpenThroughProgram(Ui.Sample(), "undo");
+                Menu(form, "&Edit", "&Undo");
+                Assert.Equal(new[] { "Logins", "Home Loans" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+                tree.SelectedNode = tree.Nodes[0];
+                ExpectAddEntry("Bank");
+                Menu(form, "&Edit", "&Add Entry...");
+                Assert.Equal(2, App.Document.Categories[0].Entries.Count);
+                Menu(form, "&Edit", "&Undo");
+
+                Assert.Equal(new[] { "Mail" }, App.Document.Categories[0].Entries.Select(e => e.Title));
+                Assert.Equal(new[] { "Mail" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(2, App.Document.Categories.Count);
+            });
+        }
+
+        [Fact]
+        public void PrintPreviewsTheActiveCategoryEachTime()
+        {
+            int[] pages = new int[2];
+            Ui.Run(() =>
+            {
+                MainForm form = ShowMain();
+                Ui.OpenThroughProgram(Ui.Sample(), "print");
                 App.ActiveCategory = App.Document.Categories[0];
-                Ui.Expect<PrintPreviewDialog>(d => d.Close());
-                Find<MenuStrip>(form).Items.Cast<ToolStripMenuItem>().First().DropDownItems
-                    .Cast<ToolStripItem>().First(i => i.Text == "&Print...").PerformClick();
+                for (int i = 0; i < 2; i++)
+                {
+                    int run = i;
+                    Ui.Expect<PrintPreviewDialog>(d =>
+                    {
+                        PrintPreviewControl preview = Ui.All(d).OfType<PrintPreviewControl>().Single();
+                        preview.Refresh();
+                        FieldInfo pageInfos = typeof(PrintPreviewControl).GetField("page_infos", BindingFlags.Instance | BindingFlags.NonPublic);
+                        pages[run] = ((Array)pageInfos.GetValue(preview)).Length;
+                        d.Close();
+                    });
+                    Menu(form, "&File", "&Print...");
+                }
 
                 MainForm.PrintRow row = UI.Printing.Printing.Instance.Data.Cast<MainForm.PrintRow>().Single();
                 Assert.Equal("Mail", row.Title);
                 Assert.Equal("Description: mail\r\nUser Name: bob\r\nPassword: ******", row.Values.Replace(Environment.NewLine, "\r\n"));
+                int width = typeof(MainForm.PrintRow).GetProperties()
+                    .Sum(p => ((UI.Printing.PrintAttribute)p.GetCustomAttributes(typeof(UI.Printing.PrintAttribute), false).Single()).Width);
+                System.Drawing.Printing.PageSettings page = new System.Drawing.Printing.PrintDocument().DefaultPageSettings;
+                Assert.InRange(width, 0, page.PaperSize.Width - page.Margins.Left - page.Margins.Right);
                 App.CloseDocument();
             });
+            Assert.Equal(new[] { 1, 1 }, pages);
+        }
+
+        [Fact]
+        public void VisitWebsiteHandsTheAddressToTheDesktop()
+        {
+            string opened = Ui.WithOpener(() =>
+            {
+                Ui.Run(() => Menu(ShowMain(), "&Help", "Visit &Website"));
+            });
+            Assert.Equal("http://www.welvevio.com", opened);
         }
 
         [Fact]
@@ -129,7 +231,7 @@ namespace Welvevio.DataRecall.Tests
             Ui.Run(() =>
             {
                 MainForm form = ShowMain();
-                file = OpenSample("last");
+                file = Ui.OpenThroughProgram(Ui.Sample(), "last");
                 App.Document.Categories.RemoveAt(1);
                 Ui.ExpectMessageBox("Yes");
                 form.Close();

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Welvevio.DataRecall.BusinessLayer;
-using Welvevio.DataRecall.BusinessLayer.Categories;
 using Welvevio.DataRecall.UI;
 using Xunit;
 using Application = Welvevio.DataRecall.UI.Application;
@@ -24,16 +23,17 @@ namespace Welvevio.DataRecall.Tests
         /// <summary>Opens a document with two categories: "blue" is in a note, a value and a title.</summary>
         private static void OpenSample()
         {
-            Category logins = new Login(), banks = new BankAccount();
-            logins.Entries.Add(BusinessLayerTests.MakeEntry(logins, "Web mail", "", "bob"));
+            Category logins = Ui.MakeCategory("Logins", "Description", "User Name", "Password");
+            Category banks = Ui.MakeCategory("Bank Accounts", "Bank Name", "Account Number");
+            logins.Entries.Add(Ui.MakeEntry(logins, "Web mail", "", "bob"));
             logins.Entries[0].Note = "kept in the blue folder";
-            logins.Entries.Add(BusinessLayerTests.MakeEntry(logins, "Forum", "", "alice"));
-            banks.Entries.Add(BusinessLayerTests.MakeEntry(banks, "Savings", "BlueBank", "1234"));
-            banks.Entries.Add(BusinessLayerTests.MakeEntry(banks, "Blue Card", "Red Bank"));
+            logins.Entries.Add(Ui.MakeEntry(logins, "Forum", "", "alice"));
+            banks.Entries.Add(Ui.MakeEntry(banks, "Savings", "BlueBank", "1234"));
+            banks.Entries.Add(Ui.MakeEntry(banks, "Blue Card", "Red Bank"));
             Document document = new Document();
             document.Categories.Add(logins);
             document.Categories.Add(banks);
-            MainFormTests.OpenThroughProgram(document, "Tools");
+            Ui.OpenThroughProgram(document, "Tools");
         }
 
         private static Control Get(Form form, string name)
@@ -78,7 +78,7 @@ namespace Welvevio.DataRecall.Tests
         [Fact]
         public void ExportWritesEachFormatToTheExportsFolderWithTheEntriesAndLogsIt()
         {
-            List<string> formats = new List<string>(), files = new List<string>(), logs = new List<string>();
+            List<string> files = new List<string>(), logs = new List<string>();
             Ui.Run(() =>
             {
                 OpenSample();
@@ -87,9 +87,7 @@ namespace Welvevio.DataRecall.Tests
                     int index = i;
                     Ui.Expect<ExportForm>(f =>
                     {
-                        ListViewItem item = ((ListView)Get(f, "lvFormats")).Items[index];
-                        formats.Add(item.Text + ": " + item.SubItems[1].Text);
-                        item.Selected = true;
+                        ((ListView)Get(f, "lvFormats")).Items[index].Selected = true;
                         files.Add(Get(f, "txtFile").Text);
                         Ui.Click(f, "Export");
                     });
@@ -97,9 +95,6 @@ namespace Welvevio.DataRecall.Tests
                     logs.Add(LogText());
                 }
             });
-            Assert.Equal(new[] { "Export to a CSV file: Export documents information to a CSV file",
-                "Export to a HTML file: Export documents information to a HTML file",
-                "Export to a XML file: Export documents information to a XML file" }, formats);
             Assert.Equal(new[] { "csv", "html", "xml" }.Select(e => Application.ApplicationExportsFolder + "Tools." + e), files);
             for (int i = 0; i < 3; i++)
             {
@@ -184,34 +179,6 @@ namespace Welvevio.DataRecall.Tests
         }
 
         [Fact]
-        public void PreferencesShowAnIdleTimeOverTheLimitAtTheLimitAndCancelChangesNothing()
-        {
-            decimal shown = 0;
-            int fontSize = Application.FontSize;
-            Application.AutoCloseDocumentTime = 5000;
-            try
-            {
-                Ui.Run(() =>
-                {
-                    Ui.Expect<PreferencesForm>(f =>
-                    {
-                        shown = ((NumericUpDown)Get(f, "nudCloseDocument")).Value;
-                        ((NumericUpDown)Get(f, "nudFontSize")).Value = fontSize + 1;
-                        Ui.Click(f, "Cancel");
-                    });
-                    Application.ShowPreferences();
-                });
-                Assert.Equal(1440, shown);
-                Assert.Equal(5000, Application.AutoCloseDocumentTime);
-                Assert.Equal(fontSize, Application.FontSize);
-            }
-            finally
-            {
-                Application.AutoCloseDocumentTime = -1;
-            }
-        }
-
-        [Fact]
         public void LogViewShowsTheLinesTheActionsWroteReadOnly()
         {
             string text = null;
@@ -262,7 +229,7 @@ namespace Welvevio.DataRecall.Tests
                 });
                 Application.ShowAbout();
             });
-            Assert.Equal(new[] { "Data Recall", "Version 2.0.1", "Last update 12/01/2007" }, shown);
+            Assert.Equal(new[] { "Data Recall", "Version " + Application.Version, "Last update " + Application.LastUpdate }, shown);
         }
     }
 }

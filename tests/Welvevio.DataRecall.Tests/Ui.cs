@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Welvevio.DataRecall.BusinessLayer;
+using App = Welvevio.DataRecall.UI.Application;
 
 namespace Welvevio.DataRecall.Tests
 {
@@ -96,6 +99,96 @@ namespace Welvevio.DataRecall.Tests
             var field = messageBox.GetType().GetField("msgbox_text",
                 System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
             return field != null ? (string)field.GetValue(messageBox) : messageBox.Text;
+        }
+
+        /// <summary>A plain category with these fields; a field named "Password" has the Password type.</summary>
+        public static Category MakeCategory(string name, params string[] fields)
+        {
+            Category category = new Category();
+            category.Name = name;
+            foreach (string field in fields)
+                category.AddField(field, field == "Password" ? FieldType.Password : FieldType.Plaintext);
+            return category;
+        }
+
+        /// <summary>An entry with one value per field of the category, filled in order from values.</summary>
+        public static Entry MakeEntry(Category category, string title, params string[] values)
+        {
+            Entry entry = new Entry(title);
+            for (int i = 0; i < category.Fields.Count; i++)
+            {
+                Value value = new Value(category.Fields[i].Name, category.Fields[i].Type);
+                value.FieldValue = i < values.Length ? values[i] : "";
+                entry.Values.Add(value);
+            }
+            return entry;
+        }
+
+        /// <summary>A document with a Logins and a Home Loans category, two entries in all.</summary>
+        public static Document Sample()
+        {
+            Document document = new Document();
+            document.FileDescription = "mine";
+            Category logins = MakeCategory("Logins", "Description", "User Name", "Password");
+            logins.Entries.Add(MakeEntry(logins, "Mail", "mail", "bob", "s3cret"));
+            Category loans = MakeCategory("Home Loans", "Lending Institution");
+            loans.Entries.Add(MakeEntry(loans, "House", "First Bank"));
+            document.Categories.Add(logins);
+            document.Categories.Add(loans);
+            return document;
+        }
+
+        /// <summary>Saves a new file under the data folder holding one Logins entry titled "Mail",
+        /// protected by the password unless it is null.</summary>
+        public static string SaveFile(string password)
+        {
+            Document document = new Document();
+            document.FileName = App.ApplicationDataFolder + Guid.NewGuid().ToString("N") + ".drc";
+            document.IsPasswordRequired = password != null;
+            document.Password = password;
+            Category logins = MakeCategory("Logins", "Description", "User Name", "Password");
+            logins.Entries.Add(MakeEntry(logins, "Mail"));
+            document.Categories.Add(logins);
+            document.Save();
+            return document.FileName;
+        }
+
+        /// <summary>Saves the document as name.drc in the folder (the data folder unless given; it
+        /// ends with a separator) and opens it in the program, closing the open one; returns the file.</summary>
+        public static string OpenThroughProgram(Document document, string name, string folder = null)
+        {
+            App.CloseDocument();
+            folder = folder ?? App.ApplicationDataFolder;
+            Directory.CreateDirectory(folder);
+            string file = folder + name + ".drc";
+            document.Save(file);
+            App.OpenDocument(file);
+            return file;
+        }
+
+        /// <summary>Runs the action with an xdg-open of its own first on the PATH, which records
+        /// the address it is handed; returns that address, or null when none came in 10 seconds.</summary>
+        public static string WithOpener(Action action)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "opener-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string script = Path.Combine(folder, "xdg-open"), seen = Path.Combine(folder, "seen");
+            File.WriteAllText(script, "#!/bin/sh\nprintf %s \"$1\" > \"" + seen + ".tmp\" && mv \"" + seen + ".tmp\" \"" + seen + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + Path.PathSeparator + path);
+            try
+            {
+                action();
+                for (int i = 0; i < 100 && !File.Exists(seen); i++)
+                    Thread.Sleep(100);
+                return File.Exists(seen) ? File.ReadAllText(seen) : null;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(folder, true);
+            }
         }
 
         private static void Service()

@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Welvevio.DataRecall.BusinessLayer;
-using Welvevio.DataRecall.BusinessLayer.Categories;
 using Welvevio.DataRecall.BusinessLayer.Security;
 using Welvevio.DataRecall.UI;
 using Welvevio.DataRecall.UI.Properties;
@@ -42,10 +41,10 @@ namespace Welvevio.DataRecall.Tests
         private static void OpenDocument(string entryTitle)
         {
             Document document = new Document();
-            Login logins = new Login();
+            Category logins = Ui.MakeCategory("Logins", "Description", "User Name", "Password");
             logins.Entries.Add(new Entry(entryTitle));
             document.Categories.Add(logins);
-            MainFormTests.OpenThroughProgram(document, Guid.NewGuid().ToString());
+            Ui.OpenThroughProgram(document, Guid.NewGuid().ToString());
         }
 
         private static string CheckVersionMessage()
@@ -112,6 +111,21 @@ namespace Welvevio.DataRecall.Tests
                 Assert.Equal("No new available version", CheckVersionMessage());
             }
             finally { server.Stop(); }
+        }
+
+        [Fact]
+        public void CheckVersion_NewerVersion_SaysSoAndOpensTheWebsite()
+        {
+            Version current = new Version(Application.Version);
+            string newer = new Version(current.Major, current.Minor, current.Build + 1).ToString();
+            string seen = null;
+            Server server = StartService(newer);
+            try
+            {
+                Assert.Equal("http://www.welvevio.com", Ui.WithOpener(() => seen = CheckVersionMessage()));
+            }
+            finally { server.Stop(); }
+            Assert.Equal("In our site you can download new version " + newer, seen);
         }
 
         [Fact]
