@@ -15,31 +15,13 @@ namespace Welvevio.DataRecall.Tests
     /// </summary>
     public class EditorAndSyncTests
     {
-        /// <summary>Opens, through the program, a document with a Logins category holding these
-        /// entries, saved as name.drc in the folder (the data folder unless given).</summary>
-        private static Document OpenLogins(string name, string folder, params string[] titles)
-        {
-            Category logins = Ui.MakeCategory("Logins", "Description", "User Name", "Password");
-            foreach (string title in titles)
-                logins.Entries.Add(Ui.MakeEntry(logins, title));
-            Document document = new Document();
-            document.Categories.Add(logins);
-            Ui.OpenThroughProgram(document, name, folder);
-            return App.Document;
-        }
-
-        private static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)Ui.All(form).First(c => c.Name == name);
-        }
-
         [Fact]
         public void CategoryEditorIsRefusedInAnUnregisteredCopy()
         {
             string seen = null;
             Ui.Run(() =>
             {
-                OpenLogins("refused", null);
+                Ui.OpenLogins("refused", null);
                 Ui.ExpectMessageBox("OK", text => seen = text);
                 App.ShowCategoryEditor(false);
             });
@@ -52,7 +34,7 @@ namespace Welvevio.DataRecall.Tests
             string seen = null;
             Ui.Run(() =>
             {
-                OpenLogins("refused", null);
+                Ui.OpenLogins("refused", null);
                 Ui.ExpectMessageBox("OK", text => seen = text);
                 App.ShowActiveSyncSinchronizationForm();
             });
@@ -72,25 +54,25 @@ namespace Welvevio.DataRecall.Tests
             int passwordsAfterRefusal = 0;
             Ui.Run(() =>
             {
-                document = OpenLogins("editor", null, "Mail", "Bank");
+                document = Ui.OpenLogins("editor", null, "Mail", "Bank");
                 // Posted, so that the timer answering the message boxes can run meanwhile.
                 Ui.Expect<CategoryEditorForm>(f => f.BeginInvoke(new Action(() =>
                 {
-                    Find<TextBox>(f, "txtCategoryName").Text = "Pets";
-                    Find<TextBox>(f, "txtCategoryDescription").Text = "Vets";
+                    Ui.Find<TextBox>(f, "txtCategoryName").Text = "Pets";
+                    Ui.Find<TextBox>(f, "txtCategoryDescription").Text = "Vets";
                     Ui.Click(f, "Add Category");
                     petsDescription = document.Categories.Single(c => c.Name == "Pets").Description;
                     Ui.Click(f, "Delete Category");
                     petsLeft = document.Categories.Any(c => c.Name == "Pets");
 
-                    Find<ListBox>(f, "lstCategories").SelectedIndex = 0;
-                    ComboBox type = Find<ComboBox>(f, "cboFieldType");
-                    ListView fields = Find<ListView>(f, "lvFields");
-                    Find<TextBox>(f, "txtFieldName").Text = "Expires";
+                    Ui.Find<ListBox>(f, "lstCategories").SelectedIndex = 0;
+                    ComboBox type = Ui.Find<ComboBox>(f, "cboFieldType");
+                    ListView fields = Ui.Find<ListView>(f, "lvFields");
+                    Ui.Find<TextBox>(f, "txtFieldName").Text = "Expires";
                     type.SelectedItem = FieldType.Date;
                     Ui.Click(f, "Add Field");
                     added = types("Expires");
-                    Find<TextBox>(f, "txtFieldName").Text = "Password";
+                    Ui.Find<TextBox>(f, "txtFieldName").Text = "Password";
                     Ui.Click(f, "Add Field");
                     passwordsAfterRefusal = document.Categories[0].Entries.Sum(en => en.Values.Count(v => v.Name == "Password"))
                         + document.Categories[0].Fields.Count(fd => fd.Name == "Password");
@@ -126,13 +108,13 @@ namespace Welvevio.DataRecall.Tests
             Category added = null;
             Ui.Run(() =>
             {
-                Document document = OpenLogins("new", null);
+                Document document = Ui.OpenLogins("new", null);
                 Ui.Expect<CategoryEditorForm>(f =>
                 {
-                    Find<TextBox>(f, "txtCategoryName").Text = "Pets";
-                    PressEnter(Find<TextBox>(f, "txtCategoryName"));
-                    Find<TextBox>(f, "txtFieldName").Text = "Vet";
-                    PressEnter(Find<TextBox>(f, "txtFieldName"));
+                    Ui.Find<TextBox>(f, "txtCategoryName").Text = "Pets";
+                    PressEnter(Ui.Find<TextBox>(f, "txtCategoryName"));
+                    Ui.Find<TextBox>(f, "txtFieldName").Text = "Vet";
+                    PressEnter(Ui.Find<TextBox>(f, "txtFieldName"));
                     added = document.Categories.Last();
                     f.Close();
                 });
@@ -157,7 +139,7 @@ namespace Welvevio.DataRecall.Tests
             Document first = null;
             Ui.Run(() =>
             {
-                first = OpenLogins(name, null, "Mail");
+                first = Ui.OpenLogins(name, null, "Mail");
                 Sync("Send");
 
                 // A second copy of the same file elsewhere takes the device's copy, gains an
@@ -184,7 +166,7 @@ namespace Welvevio.DataRecall.Tests
             Document document = null;
             Ui.Run(() =>
             {
-                document = OpenLogins(Guid.NewGuid().ToString("N"), null, "Mail");
+                document = Ui.OpenLogins(Guid.NewGuid().ToString("N"), null, "Mail");
                 Sync("Receive", () => Ui.ExpectMessageBox("OK", text => seen = text));
             });
             Assert.Contains("Cannot open \\My Documents\\", seen);

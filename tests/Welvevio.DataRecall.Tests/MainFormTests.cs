@@ -90,16 +90,16 @@ namespace Welvevio.DataRecall.Tests
             Ui.Run(() =>
             {
                 MainForm form = ShowMain();
-                Control actions = Ui.All(form).First(c => c.Name == "pnlActions");
+                Control actions = Ui.Find<Control>(form, "pnlActions");
                 UltraTree tree = Find<UltraTree>(form);
                 try
                 {
                     Ui.Expect<PreferencesForm>(f =>
                     {
                         // Typed as into a text box: not one of the colours listed.
-                        Ui.All(f).OfType<ComboBox>().First(c => c.Name == "cbFontColor").Text = "Bleu";
-                        ((NumericUpDown)Ui.All(f).First(c => c.Name == "nudFontSize")).Value = fontSize + 4;
-                        Ui.All(f).OfType<CheckBox>().First(c => c.Name == "chkShowActionPanel").Checked = false;
+                        Ui.Find<ComboBox>(f, "cbFontColor").Text = "Bleu";
+                        Ui.Find<NumericUpDown>(f, "nudFontSize").Value = fontSize + 4;
+                        Ui.Find<CheckBox>(f, "chkShowActionPanel").Checked = false;
                         Ui.Click(f, "OK");
                     });
                     Menu(form, "&Tools", "&Preferences...");

@@ -36,11 +36,6 @@ namespace Welvevio.DataRecall.Tests
             Ui.OpenThroughProgram(document, "Tools");
         }
 
-        private static Control Get(Form form, string name)
-        {
-            return Ui.All(form).First(c => c.Name == name);
-        }
-
         private static string LogText()
         {
             return File.ReadAllText(Application.LogFileName).TrimEnd();
@@ -56,12 +51,12 @@ namespace Welvevio.DataRecall.Tests
                 OpenSample();
                 Ui.Expect<SearchForm>(f =>
                 {
-                    ListView list = (ListView)Get(f, "lvResults");
-                    Get(f, "txtFind").Text = "zzz";
+                    ListView list = Ui.Find<ListView>(f, "lvResults");
+                    Ui.Find<Control>(f, "txtFind").Text = "zzz";
                     Ui.Click(f, "Find");
                     none = list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                    noneStatus = Get(f, "lblStatus").Text;
-                    Get(f, "txtFind").Text = "bLuE";
+                    noneStatus = Ui.Find<Control>(f, "lblStatus").Text;
+                    Ui.Find<Control>(f, "txtFind").Text = "bLuE";
                     Ui.Click(f, "Find");
                     found = list.Items.Cast<ListViewItem>().Select(i => i.Text + "/" + i.SubItems[1].Text).ToArray();
                     list.Items[1].Selected = true;
@@ -87,8 +82,8 @@ namespace Welvevio.DataRecall.Tests
                     int index = i;
                     Ui.Expect<ExportForm>(f =>
                     {
-                        ((ListView)Get(f, "lvFormats")).Items[index].Selected = true;
-                        files.Add(Get(f, "txtFile").Text);
+                        Ui.Find<ListView>(f, "lvFormats").Items[index].Selected = true;
+                        files.Add(Ui.Find<Control>(f, "txtFile").Text);
                         Ui.Click(f, "Export");
                     });
                     Application.ShowExportWizard();
@@ -114,7 +109,7 @@ namespace Welvevio.DataRecall.Tests
                 OpenSample();
                 Ui.Expect<ExportForm>(f =>
                 {
-                    Get(f, "txtFile").Text = target;
+                    Ui.Find<Control>(f, "txtFile").Text = target;
                     // Clicked after this action returns, so the message box it opens gets answered.
                     f.BeginInvoke((Action)(() => { Ui.Click(f, "Export"); Ui.Click(f, "Cancel"); }));
                 });
@@ -144,13 +139,13 @@ namespace Welvevio.DataRecall.Tests
                 {
                     Ui.Expect<PreferencesForm>(f =>
                     {
-                        shownClearTime = ((NumericUpDown)Get(f, "nudClearClipboard")).Value;
-                        Get(f, "cbFontName").Text = "Verdana";
-                        ((NumericUpDown)Get(f, "nudFontSize")).Value = 12;
-                        Get(f, "cbFontColor").Text = "Navy";
-                        ((CheckBox)Get(f, "chkShowActionPanel")).Checked = false;
-                        ((NumericUpDown)Get(f, "nudCloseDocument")).Value = 30;
-                        ((CheckBox)Get(f, "chkClearClipboardOnExit")).Checked = true;
+                        shownClearTime = Ui.Find<NumericUpDown>(f, "nudClearClipboard").Value;
+                        Ui.Find<Control>(f, "cbFontName").Text = "Verdana";
+                        Ui.Find<NumericUpDown>(f, "nudFontSize").Value = 12;
+                        Ui.Find<Control>(f, "cbFontColor").Text = "Navy";
+                        Ui.Find<CheckBox>(f, "chkShowActionPanel").Checked = false;
+                        Ui.Find<NumericUpDown>(f, "nudCloseDocument").Value = 30;
+                        Ui.Find<CheckBox>(f, "chkClearClipboardOnExit").Checked = true;
                         Ui.Click(f, "OK");
                     });
                     Application.ShowPreferences();
@@ -188,7 +183,7 @@ namespace Welvevio.DataRecall.Tests
                 OpenSample();
                 Ui.Expect<FrmLogView>(f =>
                 {
-                    TextBox box = (TextBox)Get(f, "txtLog");
+                    TextBox box = Ui.Find<TextBox>(f, "txtLog");
                     text = box.Text;
                     readOnly = box.ReadOnly;
                     Ui.Click(f, "Close");
@@ -208,7 +203,7 @@ namespace Welvevio.DataRecall.Tests
                 FrmLogView view = new FrmLogView(Application.ApplicationLogsFolder + "none.log");
                 Ui.Expect<FrmLogView>(f =>
                 {
-                    text = Get(f, "txtLog").Text;
+                    text = Ui.Find<Control>(f, "txtLog").Text;
                     Ui.Click(f, "Close");
                 });
                 view.ShowDialog();

@@ -93,6 +93,12 @@ namespace Welvevio.DataRecall.Tests
             }
         }
 
+        /// <summary>The control (at any depth) with this name.</summary>
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)All(parent).First(c => c.Name == name);
+        }
+
         /// <summary>The text shown by a message box form.</summary>
         public static string MessageText(Form messageBox)
         {
@@ -189,6 +195,19 @@ namespace Welvevio.DataRecall.Tests
                 Environment.SetEnvironmentVariable("PATH", path);
                 Directory.Delete(folder, true);
             }
+        }
+
+        /// <summary>Opens, through the program, a document with a Logins category holding these
+        /// entries, saved as name.drc in the folder (the data folder unless null).</summary>
+        public static Document OpenLogins(string name, string folder, params string[] titles)
+        {
+            Category logins = MakeCategory("Logins", "Description", "User Name", "Password");
+            foreach (string title in titles)
+                logins.Entries.Add(MakeEntry(logins, title));
+            Document document = new Document();
+            document.Categories.Add(logins);
+            OpenThroughProgram(document, name, folder);
+            return App.Document;
         }
 
         private static void Service()

@@ -37,16 +37,6 @@ namespace Welvevio.DataRecall.Tests
             return server;
         }
 
-        /// <summary>Opens, through the program, a saved password-less document with one login entry.</summary>
-        private static void OpenDocument(string entryTitle)
-        {
-            Document document = new Document();
-            Category logins = Ui.MakeCategory("Logins", "Description", "User Name", "Password");
-            logins.Entries.Add(new Entry(entryTitle));
-            document.Categories.Add(logins);
-            Ui.OpenThroughProgram(document, Guid.NewGuid().ToString());
-        }
-
         private static string CheckVersionMessage()
         {
             string seen = null;
@@ -65,8 +55,8 @@ namespace Welvevio.DataRecall.Tests
             {
                 Ui.Expect<RegisterForm>(f =>
                 {
-                    Ui.All(f).OfType<TextBox>().First(t => t.Name == "txtUserName").Text = "tester";
-                    Ui.All(f).OfType<TextBox>().First(t => t.Name == "txtKey").Text = "1234-5678";
+                    Ui.Find<TextBox>(f, "txtUserName").Text = "tester";
+                    Ui.Find<TextBox>(f, "txtKey").Text = "1234-5678";
                     Ui.ExpectMessageBox("OK", text => seen = text);
                     // Clicked later from the form's own loop: the answering timer does not tick
                     // again while this action runs.
@@ -166,7 +156,7 @@ namespace Welvevio.DataRecall.Tests
         [Fact]
         public void WebTransfer_Unregistered_SaysSo()
         {
-            OpenDocument("Mail");
+            Ui.OpenLogins(Guid.NewGuid().ToString(), null, "Mail");
             string seen = null;
             Ui.Run(() =>
             {
@@ -183,9 +173,9 @@ namespace Welvevio.DataRecall.Tests
             Server server = StartService(Application.Version);
             try
             {
-                OpenDocument("Mail");
+                Ui.OpenLogins(Guid.NewGuid().ToString(), null, "Mail");
                 Assert.Equal("The document was sent.", Transfer("Send"));
-                OpenDocument("Bank");
+                Ui.OpenLogins(Guid.NewGuid().ToString(), null, "Bank");
                 Assert.Equal("The received document was merged into the open one.", Transfer("Receive"));
             }
             finally { server.Stop(); }
@@ -200,7 +190,7 @@ namespace Welvevio.DataRecall.Tests
             Server server = StartService(Application.Version);
             try
             {
-                OpenDocument("Bank");
+                Ui.OpenLogins(Guid.NewGuid().ToString(), null, "Bank");
                 Assert.Equal("There is no document to receive.", Transfer("Receive"));
             }
             finally { server.Stop(); }
