@@ -426,6 +426,20 @@ namespace Welvevio.DataRecall.UI
             base.WndProc(ref m);
         }
 
+        /// <summary>
+        /// Mono disables this window while a modal dialog is open and enables it again as the
+        /// dialog closes. With no window manager nothing activates it then, so the focus is lost
+        /// with the dialog: GetFocus answers 0, and a click in the tree or grid no longer moves the
+        /// focus. The active control takes it back, as a dialog's owner does on Windows; the form
+        /// itself can't, as Mono enables its window only after the dialog's message loop.
+        /// </summary>
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+            if (Enabled && ActiveControl != null)
+                ActiveControl.Focus();
+        }
+
         #endregion
 
         #region Application Events

@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
+using Welvevio.DataRecall.BusinessLayer;
+using Welvevio.DataRecall.UI;
 using Xunit;
 using App = Welvevio.DataRecall.UI.Application;
 
@@ -25,6 +30,27 @@ namespace Welvevio.DataRecall.Tests
                     PaintThreads.Add(Thread.CurrentThread.ManagedThreadId);
                 base.WndProc(ref m);
             }
+        }
+
+        [DllImport("user32.dll")]
+        private static extern IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+        /// <summary>
+        /// Presses and releases the left button in the middle of the area (client coordinates);
+        /// the messages go through the message queue, as a user's click does.
+        /// </summary>
+        private static void Click(Control control, Rectangle area)
+        {
+            IntPtr at = (IntPtr)(((area.Y + area.Height / 2) << 16) | (area.X + area.Width / 2));
+            SendMessage(control.Handle, 0x201, (IntPtr)1, at);
+            SendMessage(control.Handle, 0x202, IntPtr.Zero, at);
+            System.Windows.Forms.Application.DoEvents();
+        }
+
+        private static void ClickMenu(Form form, string menu, string item)
+        {
+            Ui.All(form).OfType<MenuStrip>().First().Items.Cast<ToolStripMenuItem>().First(i => i.Text == menu)
+                .DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
         }
 
         [Fact]
@@ -73,6 +99,33 @@ namespace Welvevio.DataRecall.Tests
                 App.Cut();
 
                 Assert.Equal("1234", Clipboard.GetText());
+            });
+        }
+
+        /// <summary>
+        /// The main window runs the message loop, as in the program (Mono treats a loop's main form
+        /// apart when a dialog closes); the dialog is opened from a posted call, so that the
+        /// harness's timer is free to close it.
+        /// </summary>
+        [Fact]
+        public void CopyAfterADialogCopiesTheClickedTreeNode()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = new MainForm();
+                MainFormTests.OpenThroughProgram(BusinessLayerTests.Sample(), "user32");
+                TreeView tree = Ui.All(form).OfType<TreeView>().First();
+                TreeNode node = tree.Nodes[1];
+                Ui.Expect<MainForm>(f => f.BeginInvoke(new Action(() => ClickMenu(f, "&Edit", "&Search..."))));
+                Ui.Expect<SearchForm>(f => f.Close());
+                Ui.Expect<MainForm>(f =>
+                {
+                    Click(tree, node.Bounds);
+                    ClickMenu(f, "&Edit", "&Copy");
+                    Assert.Equal(node.Text, Clipboard.GetText());
+                    f.Close();
+                });
+                System.Windows.Forms.Application.Run(form);
             });
         }
 
