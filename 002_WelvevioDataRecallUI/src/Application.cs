@@ -912,6 +912,11 @@ namespace Welvevio.DataRecall.UI
                     case "RichTextBox":
                         (control as RichTextBox).Copy();
                         break;
+                    case "DataGridView":
+                        DataGridView dgvControl = control as DataGridView;
+                        if (dgvControl.SelectedRows.Count > 0)
+                            System.Windows.Forms.Clipboard.SetDataObject(dgvControl.SelectedRows[0].Cells[2].Value);
+                        break;
                 }
 
             }

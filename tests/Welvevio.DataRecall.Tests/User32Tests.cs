@@ -130,6 +130,25 @@ namespace Welvevio.DataRecall.Tests
         }
 
         [Fact]
+        public void CopyInTheValuesGridCopiesTheClickedRowsValue()
+        {
+            Ui.Run(() =>
+            {
+                MainForm form = new MainForm();
+                form.Show();
+                MainFormTests.OpenThroughProgram(BusinessLayerTests.Sample(), "user32");
+                Entry entry = App.Document.Categories[0].Entries[0];
+                App.ActiveEntry = entry;
+                DataGridView grid = Ui.All(form).OfType<DataGridView>().First();
+
+                Click(grid, grid.GetRowDisplayRectangle(1, false));
+                ClickMenu(form, "&Edit", "&Copy");
+
+                Assert.Equal(entry.Values[1].FieldValue, Clipboard.GetText());
+            });
+        }
+
+        [Fact]
         public void ClearClipboardTimerWakesTheMainWindowOnItsThread()
         {
             Window main = null;
