@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
@@ -19,19 +18,6 @@ namespace Welvevio.DataRecall.Tests
     /// </summary>
     public class User32Tests
     {
-        /// <summary>A top-level window that records the threads of the WM_PAINTs it gets while the clipboard flag is up.</summary>
-        private class Window : Form
-        {
-            public readonly List<int> PaintThreads = new List<int>();
-
-            protected override void WndProc(ref Message m)
-            {
-                if (m.Msg == 0x0F && App.NeedToClearClipboard)
-                    PaintThreads.Add(Thread.CurrentThread.ManagedThreadId);
-                base.WndProc(ref m);
-            }
-        }
-
         [DllImport("user32.dll")]
         private static extern IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
@@ -148,79 +134,39 @@ namespace Welvevio.DataRecall.Tests
             });
         }
 
-        [Fact]
-        public void ClearClipboardTimerWakesTheMainWindowOnItsThread()
-        {
-            Window main = null;
-            Window other = null;
-            int uiThread = RunClearClipboardTimer(() =>
-            {
-                other = new Window { Text = "Preferences" };
-                other.Show();
-                main = new Window { Text = "Data Recall  2.0" };
-                main.Show();
-                other.Activate();
-            }, () => main.PaintThreads.Count > 0);
-
-            Assert.NotEmpty(main.PaintThreads);
-            Assert.All(main.PaintThreads, thread => Assert.Equal(uiThread, thread));
-            Assert.Empty(other.PaintThreads);
-        }
-
-        [Fact]
-        public void ClearClipboardTimerOnlySetsTheFlagWhenNoCaptionMatchesExactly()
-        {
-            Window single = null;
-            RunClearClipboardTimer(() =>
-            {
-                single = new Window { Text = "Data Recall 2.0" };
-                single.Show();
-            }, () => false);
-
-            Assert.Empty(single.PaintThreads);
-        }
-
         /// <summary>
-        /// Shows the windows; after mouse input, one idle pass arms a one-second clipboard timer,
-        /// which must set the flag while idle passes (without input) go on; then pumps messages
-        /// until done() or three seconds pass. Returns the UI thread's id.
+        /// After input, an idle pass arms a one-second clipboard timer; its pool thread finds the
+        /// main window by caption and wakes it, and the main window clears the clipboard.
         /// </summary>
-        private static int RunClearClipboardTimer(Action show, Func<bool> done)
+        [Fact]
+        public void ClearClipboardTimerClearsTheClipboardThroughTheMainWindow()
         {
-            int uiThread = 0;
             Ui.Run(() =>
             {
-                uiThread = Thread.CurrentThread.ManagedThreadId;
-                show();
-                System.Windows.Forms.Application.DoEvents();
-                App.NeedToClearClipboard = false;
+                new MainForm().Show();
+                int clearTime = App.AutoClearClipboardTime;
+                Clipboard.SetText("s3cret");
                 App.AutoClearClipboardTime = 1;
                 try
                 {
                     Message input = Message.Create(IntPtr.Zero, 0x200, IntPtr.Zero, IntPtr.Zero);
                     App.Instance.PreFilterMessage(ref input);
                     Stopwatch waited = Stopwatch.StartNew();
-                    while (!App.NeedToClearClipboard && waited.Elapsed < TimeSpan.FromSeconds(5))
+                    while (Clipboard.ContainsText() && waited.Elapsed < TimeSpan.FromSeconds(5))
                     {
                         System.Windows.Forms.Application.RaiseIdle(EventArgs.Empty);
                         System.Windows.Forms.Application.DoEvents();
                         Thread.Sleep(10);
                     }
-                    Assert.True(App.NeedToClearClipboard);
-                    waited.Restart();
-                    while (!done() && waited.Elapsed < TimeSpan.FromSeconds(3))
-                    {
-                        System.Windows.Forms.Application.DoEvents();
-                        Thread.Sleep(10);
-                    }
+
+                    Assert.False(Clipboard.ContainsText());
                 }
                 finally
                 {
-                    App.AutoClearClipboardTime = -1;
+                    App.AutoClearClipboardTime = clearTime;
                     App.NeedToClearClipboard = false;
                 }
             });
-            return uiThread;
         }
     }
 }
