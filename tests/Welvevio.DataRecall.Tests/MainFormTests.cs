@@ -28,13 +28,6 @@ namespace Welvevio.DataRecall.Tests
             return Ui.All(form).OfType<T>().First();
         }
 
-        /// <summary>Clicks the item of the main menu, e.g. Menu(form, "&amp;Edit", "&amp;Undo").</summary>
-        private static void Menu(MainForm form, string menu, string item)
-        {
-            Find<MenuStrip>(form).Items.Cast<ToolStripMenuItem>().First(i => i.Text == menu).DropDownItems
-                .Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
-        }
-
         /// <summary>Answers the Add Entry dialog with a title.</summary>
         private static void ExpectAddEntry(string title)
         {
@@ -75,7 +68,7 @@ namespace Welvevio.DataRecall.Tests
                 DataGridView grid = Find<DataGridView>(form);
                 try
                 {
-                    Menu(form, "&Edit", "Show Pass&words");
+                    Ui.ClickMenu(form, "&Edit", "Show Pass&words");
                     Assert.Equal(App.ActiveEntry.Values[2].FieldValue, grid.Rows[2].Cells[2].FormattedValue);
                 }
                 finally { App.ShowPassword = false; }
@@ -102,7 +95,7 @@ namespace Welvevio.DataRecall.Tests
                         Ui.Find<CheckBox>(f, "chkShowActionPanel").Checked = false;
                         Ui.Click(f, "OK");
                     });
-                    Menu(form, "&Tools", "&Preferences...");
+                    Ui.ClickMenu(form, "&Tools", "&Preferences...");
 
                     Assert.False(actions.Visible);
                     Assert.Equal(fontSize + 4, (int)tree.Font.Size);
@@ -164,14 +157,14 @@ namespace Welvevio.DataRecall.Tests
                 MainForm form = ShowMain();
                 UltraTree tree = Find<UltraTree>(form);
                 Ui.OpenThroughProgram(Ui.Sample(), "undo");
-                Menu(form, "&Edit", "&Undo");
+                Ui.ClickMenu(form, "&Edit", "&Undo");
                 Assert.Equal(new[] { "Logins", "Home Loans" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
 
                 tree.SelectedNode = tree.Nodes[0];
                 ExpectAddEntry("Bank");
-                Menu(form, "&Edit", "&Add Entry...");
+                Ui.ClickMenu(form, "&Edit", "&Add Entry...");
                 Assert.Equal(2, App.Document.Categories[0].Entries.Count);
-                Menu(form, "&Edit", "&Undo");
+                Ui.ClickMenu(form, "&Edit", "&Undo");
 
                 Assert.Equal(new[] { "Mail" }, App.Document.Categories[0].Entries.Select(e => e.Title));
                 Assert.Equal(new[] { "Mail" }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -199,7 +192,7 @@ namespace Welvevio.DataRecall.Tests
                         pages[run] = ((Array)pageInfos.GetValue(preview)).Length;
                         d.Close();
                     });
-                    Menu(form, "&File", "&Print...");
+                    Ui.ClickMenu(form, "&File", "&Print...");
                 }
 
                 MainForm.PrintRow row = UI.Printing.Printing.Instance.Data.Cast<MainForm.PrintRow>().Single();
@@ -219,7 +212,7 @@ namespace Welvevio.DataRecall.Tests
         {
             string opened = Ui.WithOpener(() =>
             {
-                Ui.Run(() => Menu(ShowMain(), "&Help", "Visit &Website"));
+                Ui.Run(() => Ui.ClickMenu(ShowMain(), "&Help", "Visit &Website"));
             });
             Assert.Equal("http://www.welvevio.com", opened);
         }

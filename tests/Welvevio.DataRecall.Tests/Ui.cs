@@ -99,6 +99,13 @@ namespace Welvevio.DataRecall.Tests
             return (T)All(parent).First(c => c.Name == name);
         }
 
+        /// <summary>Clicks the item of the form's menu, e.g. ClickMenu(form, "&amp;Edit", "&amp;Undo").</summary>
+        public static void ClickMenu(Form form, string menu, string item)
+        {
+            All(form).OfType<MenuStrip>().First().Items.Cast<ToolStripMenuItem>().First(i => i.Text == menu)
+                .DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
+        }
+
         /// <summary>The text shown by a message box form.</summary>
         public static string MessageText(Form messageBox)
         {

@@ -33,12 +33,6 @@ namespace Welvevio.DataRecall.Tests
             System.Windows.Forms.Application.DoEvents();
         }
 
-        private static void ClickMenu(Form form, string menu, string item)
-        {
-            Ui.All(form).OfType<MenuStrip>().First().Items.Cast<ToolStripMenuItem>().First(i => i.Text == menu)
-                .DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
-        }
-
         [Fact]
         public void CopyAndPasteWorkOnTheFocusedTextBox()
         {
@@ -60,34 +54,6 @@ namespace Welvevio.DataRecall.Tests
             });
         }
 
-        [Fact]
-        public void CutInAGridCopiesTheSelectedRowsValue()
-        {
-            Ui.Run(() =>
-            {
-                Form form = new Form();
-                DataGridView grid = new DataGridView
-                {
-                    SelectionMode = DataGridViewSelectionMode.FullRowSelect,
-                    AllowUserToAddRows = false
-                };
-                grid.Columns.Add("Field", "Field");
-                grid.Columns.Add("Type", "Type");
-                grid.Columns.Add("Value", "Value");
-                grid.Rows.Add("Name", "Text", "Ann");
-                grid.Rows.Add("PIN", "Password", "1234");
-                form.Controls.Add(grid);
-                form.Show();
-
-                grid.Focus();
-                grid.ClearSelection();
-                grid.Rows[1].Selected = true;
-                App.Cut();
-
-                Assert.Equal("1234", Clipboard.GetText());
-            });
-        }
-
         /// <summary>
         /// The main window runs the message loop, as in the program (Mono treats a loop's main form
         /// apart when a dialog closes); the dialog is opened from a posted call, so that the
@@ -99,15 +65,15 @@ namespace Welvevio.DataRecall.Tests
             Ui.Run(() =>
             {
                 MainForm form = new MainForm();
-                MainFormTests.OpenThroughProgram(BusinessLayerTests.Sample(), "user32");
+                Ui.OpenThroughProgram(Ui.Sample(), "user32");
                 TreeView tree = Ui.All(form).OfType<TreeView>().First();
                 TreeNode node = tree.Nodes[1];
-                Ui.Expect<MainForm>(f => f.BeginInvoke(new Action(() => ClickMenu(f, "&Edit", "&Search..."))));
+                Ui.Expect<MainForm>(f => f.BeginInvoke(new Action(() => Ui.ClickMenu(f, "&Edit", "&Search..."))));
                 Ui.Expect<SearchForm>(f => f.Close());
                 Ui.Expect<MainForm>(f =>
                 {
                     Click(tree, node.Bounds);
-                    ClickMenu(f, "&Edit", "&Copy");
+                    Ui.ClickMenu(f, "&Edit", "&Copy");
                     Assert.Equal(node.Text, Clipboard.GetText());
                     f.Close();
                 });
@@ -115,20 +81,22 @@ namespace Welvevio.DataRecall.Tests
             });
         }
 
-        [Fact]
-        public void CopyInTheValuesGridCopiesTheClickedRowsValue()
+        [Theory]
+        [InlineData("Cu&t")]
+        [InlineData("&Copy")]
+        public void CutAndCopyInTheValuesGridTakeTheClickedRowsValue(string command)
         {
             Ui.Run(() =>
             {
                 MainForm form = new MainForm();
                 form.Show();
-                MainFormTests.OpenThroughProgram(BusinessLayerTests.Sample(), "user32");
+                Ui.OpenThroughProgram(Ui.Sample(), "user32");
                 Entry entry = App.Document.Categories[0].Entries[0];
                 App.ActiveEntry = entry;
                 DataGridView grid = Ui.All(form).OfType<DataGridView>().First();
 
                 Click(grid, grid.GetRowDisplayRectangle(1, false));
-                ClickMenu(form, "&Edit", "&Copy");
+                Ui.ClickMenu(form, "&Edit", command);
 
                 Assert.Equal(entry.Values[1].FieldValue, Clipboard.GetText());
             });
