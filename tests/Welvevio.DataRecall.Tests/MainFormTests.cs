@@ -15,7 +15,7 @@ namespace Welvevio.DataRecall.Tests
 {
     public class MainFormTests
     {
-        private static MainForm ShowMain()
+        internal static MainForm ShowMain()
         {
             MainForm form = new MainForm();
             form.Show();
@@ -23,7 +23,7 @@ namespace Welvevio.DataRecall.Tests
             return form;
         }
 
-        private static T Find<T>(Control form) where T : Control
+        internal static T Find<T>(Control form) where T : Control
         {
             return Ui.All(form).OfType<T>().First();
         }

@@ -66,7 +66,7 @@ namespace Welvevio.DataRecall.Tests
             {
                 MainForm form = new MainForm();
                 Ui.OpenThroughProgram(Ui.Sample(), "user32");
-                TreeView tree = Ui.All(form).OfType<TreeView>().First();
+                TreeView tree = MainFormTests.Find<TreeView>(form);
                 TreeNode node = tree.Nodes[1];
                 Ui.Expect<MainForm>(f => f.BeginInvoke(new Action(() => Ui.ClickMenu(f, "&Edit", "&Search..."))));
                 Ui.Expect<SearchForm>(f => f.Close());
@@ -88,12 +88,11 @@ namespace Welvevio.DataRecall.Tests
         {
             Ui.Run(() =>
             {
-                MainForm form = new MainForm();
-                form.Show();
+                MainForm form = MainFormTests.ShowMain();
                 Ui.OpenThroughProgram(Ui.Sample(), "user32");
                 Entry entry = App.Document.Categories[0].Entries[0];
                 App.ActiveEntry = entry;
-                DataGridView grid = Ui.All(form).OfType<DataGridView>().First();
+                DataGridView grid = MainFormTests.Find<DataGridView>(form);
 
                 Click(grid, grid.GetRowDisplayRectangle(1, false));
                 Ui.ClickMenu(form, "&Edit", command);
@@ -111,7 +110,7 @@ namespace Welvevio.DataRecall.Tests
         {
             Ui.Run(() =>
             {
-                new MainForm().Show();
+                MainFormTests.ShowMain();
                 int clearTime = App.AutoClearClipboardTime;
                 Clipboard.SetText("s3cret");
                 App.AutoClearClipboardTime = 1;
