@@ -89,19 +89,29 @@ namespace Welvevio.DataRecall.BusinessLayer
         }
 
         /// <summary>
-        /// Replacing the list does not move the ListChanged handler to the new list and raises no
+        /// Replacing the list moves the ListChanged handler to the new list and raises no
         /// CategoryChanged.
         /// </summary>
         public BindingList<Field> Fields
         {
             get { return _fields; }
-            set { _fields = value; }
+            set
+            {
+                _fields.ListChanged -= new ListChangedEventHandler(_fields_ListChanged);
+                _fields = value;
+                _fields.ListChanged += new ListChangedEventHandler(_fields_ListChanged);
+            }
         }
 
         public BindingList<Entry> Entries
         {
             get { return _entries; }
-            set { _entries = value; }
+            set
+            {
+                _entries.ListChanged -= new ListChangedEventHandler(_entries_ListChanged);
+                _entries = value;
+                _entries.ListChanged += new ListChangedEventHandler(_entries_ListChanged);
+            }
         }
 
         /// <summary>
@@ -233,10 +243,9 @@ namespace Welvevio.DataRecall.BusinessLayer
         /// <returns>True if the two categories have all of the same fields</returns>
         public bool Equals(Category category)
         {
-            // This checks only that every field in the argument exists here with the same name and
-            // type, not the reverse. An argument with no fields always gives true. This is an
-            // overload, not an override of object.Equals.
-            bool result = true;
+            // Every field in the argument must exist here with the same name and type, and both
+            // must have as many fields. This is an overload, not an override of object.Equals.
+            bool result = category.Fields.Count == _fields.Count;
             bool match;
 
             foreach (Field field in category.Fields)

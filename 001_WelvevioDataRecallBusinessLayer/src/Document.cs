@@ -161,6 +161,15 @@ namespace Welvevio.DataRecall.BusinessLayer
         }
 
         /// <summary>
+        /// The password is written into the file only when the file is encrypted with it, never
+        /// under the default key.
+        /// </summary>
+        public bool ShouldSerializePassword()
+        {
+            return _isPasswordRequired;
+        }
+
+        /// <summary>
         /// Indicates whether or not password is required
         /// </summary>
         public bool IsPasswordRequired
@@ -200,8 +209,8 @@ namespace Welvevio.DataRecall.BusinessLayer
         {
             // Serialize document
             StringWriter buffer = new StringWriter();
-            // Serialization covers the public read/write properties, including Password and
-            // IsDitry, so both are written into the file body.
+            // Serialization covers the public read/write properties, including IsDitry, and
+            // Password when the document requires it, so these are written into the file body.
             XmlSerializer serializer = new XmlSerializer(typeof(Document));
             serializer.Serialize(buffer, this);
 
@@ -561,10 +570,11 @@ namespace Welvevio.DataRecall.BusinessLayer
             // Now add in the saved document state
             foreach(Category c in _lastDocumentState)
             {
-                // The snapshot objects themselves go into the live list, so later edits change the
-                // snapshot too and a second Undo gives back the edited state, not the saved one.
+                // The snapshot objects themselves go into the live list; the snapshot is then
+                // copied again below, so a second Undo still gives back the saved state.
                 _categories.Add(c);
             }
+            SaveState();
         }
         #endregion
     }

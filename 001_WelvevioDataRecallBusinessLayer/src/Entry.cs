@@ -17,8 +17,7 @@ namespace Welvevio.DataRecall.BusinessLayer
 
         private string _note = "";
         /// <summary>
-        /// The handler is attached in the constructor. A list assigned later through Values has no
-        /// handler attached.
+        /// The handler is attached in the constructor and moves to a list assigned through Values.
         /// </summary>
         private BindingList<Value> _values = new BindingList<Value>();
 
@@ -42,9 +41,10 @@ namespace Welvevio.DataRecall.BusinessLayer
             _dateLastModified = DateTime.Now;
             OnEntryChanged();
 
-            //attach to the value changed events
+            //attach to the value changed events, once for each value
             foreach (Value v in _values)
             {
+                v.ValueChanged -= new EventHandler(value_ValueChanged);
                 v.ValueChanged += new EventHandler(value_ValueChanged);
             }
         }
@@ -126,8 +126,11 @@ namespace Welvevio.DataRecall.BusinessLayer
             get { return _values; }
             set
             {
-                // Replacing the list updates the timestamp but raises no EntryChanged.
+                // Replacing the list updates the timestamp but raises no EntryChanged. The handler
+                // moves to the new list.
+                _values.ListChanged -= new ListChangedEventHandler(_values_ListChanged);
                 _values = value;
+                _values.ListChanged += new ListChangedEventHandler(_values_ListChanged);
                 _dateLastModified = DateTime.Now;
             }
         }

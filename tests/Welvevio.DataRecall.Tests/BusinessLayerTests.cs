@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using Welvevio.DataRecall.BusinessLayer;
@@ -38,9 +39,12 @@ namespace Welvevio.DataRecall.Tests
         public void SavedDocumentOpensWithItsCategoriesAndEntries()
         {
             string file = Path.Combine(_folder, "plain.drc");
-            Ui.Sample().Save(file);
+            Document doc = Ui.Sample();
+            doc.Password = "unused pw";
+            doc.Save(file);
 
             Assert.DoesNotContain("s3cret", File.ReadAllText(file));
+            Assert.DoesNotContain("unused pw", CryptoHelper.Decrypt(File.ReadAllText(file)));
             AssertSample(Document.Open(file));
         }
 
@@ -56,6 +60,7 @@ namespace Welvevio.DataRecall.Tests
             Assert.Null(Document.Open(file));
             Assert.Null(Document.Open(file, "wrong"));
             AssertSample(Document.Open(file, "pw"));
+            Assert.Equal("pw", Document.Open(file, "pw").Password);
         }
 
         [Fact]
@@ -133,6 +138,11 @@ namespace Welvevio.DataRecall.Tests
             Assert.Contains("\tfirst", text);
             Assert.Contains("Warning entry : ", text);
             Assert.Contains("\tsecond", text);
+
+            string name = "drtest-" + Guid.NewGuid().ToString("N") + ".log";
+            new LogToFileAttribute(name).Log("here", EntryType.Info);
+            Assert.Contains("\there", File.ReadAllText(name));
+            File.Delete(name);
         }
 
         [Fact]
@@ -150,6 +160,22 @@ namespace Welvevio.DataRecall.Tests
             Assert.False(opened.IsDitry);
             opened.Categories.RemoveAt(0);
             Assert.True(opened.IsDitry);
+
+            opened.Categories[0].Entries = new BindingList<Entry>();
+            opened.IsDitry = false;
+            opened.Categories[0].Entries.Add(new Entry("Later"));
+            Assert.True(opened.IsDitry);
+
+            Entry entry = doc.Categories[0].Entries[0];
+            int changes = 0;
+            entry.EntryChanged += (s, e) => changes++;
+            entry.Values.Add(new Value("Pin", FieldType.Password));
+            changes = 0;
+            entry.Values[0].FieldValue = "other";
+            Assert.Equal(1, changes);
+            entry.Values = new BindingList<Value>();
+            entry.Values.Add(new Value("Pin", FieldType.Password));
+            Assert.Equal(2, changes);
         }
 
         [Fact]

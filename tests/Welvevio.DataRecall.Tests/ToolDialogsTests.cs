@@ -77,6 +77,8 @@ namespace Welvevio.DataRecall.Tests
             Ui.Run(() =>
             {
                 OpenSample();
+                Category logins = Application.Document.Categories[0];
+                logins.Entries.Add(Ui.MakeEntry(logins, "<b>Club</b>, \"gold\"", "line 1\nline 2"));
                 for (int i = 0; i < 3; i++)
                 {
                     int index = i;
@@ -98,6 +100,10 @@ namespace Welvevio.DataRecall.Tests
                     Assert.Contains(expected, text);
                 Assert.EndsWith(" exported to " + files[i], logs[i]);
             }
+            string sep = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
+            Assert.Contains("Logins" + sep + sep + "\"<b>Club</b>, \"\"gold\"\"\"" + sep + "\"Description:line 1\nline 2\"" + sep +
+                "User Name:" + sep + "Password:" + Environment.NewLine, File.ReadAllText(files[0]));
+            Assert.Contains("<td>&lt;b&gt;Club&lt;/b&gt;, &quot;gold&quot;</td><td></td><td>Description:line 1\nline 2</td>", File.ReadAllText(files[1]));
         }
 
         [Fact]

@@ -72,18 +72,18 @@ namespace Welvevio.DataRecall.BusinessLayer.Export
                     {
                         // Each row starts again from an empty string.
                         row = "";
-                        row += cate.Name;
+                        row += Cell(cate.Name, sep);
                         row += sep;
-                        row += cate.Description;
+                        row += Cell(cate.Description, sep);
                         row += sep;
-                        row += entry.Title;
+                        row += Cell(entry.Title, sep);
                         row += sep;
 
                         foreach (Value val in entry.Values)
                         {
                             // Every cell, including the last, is followed by the separator. For
                             // example: Logins,desc,Site,User:bob,
-                            row += val.Name + ":" + val.FieldValue + sep;
+                            row += Cell(val.Name + ":" + val.FieldValue, sep) + sep;
                         }
 
                         // Cutting one character removes that trailing separator. This assumes the
@@ -94,6 +94,17 @@ namespace Welvevio.DataRecall.BusinessLayer.Export
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Quotes a cell that holds the separator, a quote or a line break, doubling its quotes,
+        /// so that it stays one cell.
+        /// </summary>
+        private static string Cell(string text, string sep)
+        {
+            if (text == null || (text.IndexOf(sep) < 0 && text.IndexOfAny(new char[] { '"', '\r', '\n' }) < 0))
+                return text;
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
         }
         #endregion
     }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Net;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Text;
@@ -79,11 +80,11 @@ namespace Welvevio.DataRecall.BusinessLayer.Export
                 {
                     // Categories with no entries add no rows.
                     row = "<tr><td>";
-                    row += cate.Name;
+                    row += WebUtility.HtmlEncode(cate.Name);
                     row += "</td><td>";
-                    row += cate.Description;
+                    row += WebUtility.HtmlEncode(cate.Description);
                     row += "</td><td>";
-                    row += entry.Title;
+                    row += WebUtility.HtmlEncode(entry.Title);
                     // This closing tag, together with the one before each value, leaves an empty
                     // cell after the title.
                     row += "</td><td>";
@@ -91,8 +92,8 @@ namespace Welvevio.DataRecall.BusinessLayer.Export
                     foreach (Value val in entry.Values)
                     {
                         row += "</td><td>";
-                        // Names and values are written as they are, without HTML encoding.
-                        row += val.Name + ":" + val.FieldValue;
+                        // Names and values are HTML encoded, so markup in them shows as text.
+                        row += WebUtility.HtmlEncode(val.Name + ":" + val.FieldValue);
                     }
 
                     row += "</td></tr>";

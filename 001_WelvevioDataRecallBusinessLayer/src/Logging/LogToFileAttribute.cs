@@ -48,7 +48,8 @@ namespace Welvevio.DataRecall.BusinessLayer.Logging
             if( path == string.Empty )
                 throw new ArgumentNullException( "path", "You need define Path until use this method." );
 
-            string fullPath = path;
+            // A plain file name is taken from the current folder, so its folder name is not empty.
+            string fullPath = Path.GetFullPath( path );
 
             // True when the file is missing or empty, which means the platform header must be
             // written first.
