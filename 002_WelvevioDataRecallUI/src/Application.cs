@@ -93,15 +93,16 @@ namespace Welvevio.DataRecall.UI
         }
 
         /// <summary>
-        /// Subscribers hear about the opening before this class hooks the document's change event.
-        /// The hook is added only when at least one handler is attached, so with no subscribers,
-        /// document changes are never forwarded.
+        /// Subscribers hear about the opening before this class hooks the document's change event,
+        /// once, even when the same document is opened again. The hook is added only when at least
+        /// one handler is attached, so with no subscribers, document changes are never forwarded.
         /// </summary>
         private void OnDocumentOpened()
         {
             if (DocumentOpened != null)
             {
                 DocumentOpened(this, System.EventArgs.Empty);
+                _document.DocumentChanged -= new EventHandler(_document_DocumentChanged);
                 _document.DocumentChanged += new EventHandler(_document_DocumentChanged);
             }
         }
@@ -860,15 +861,18 @@ namespace Welvevio.DataRecall.UI
         {
             IntPtr hControl = Application.GetFocus();
             Control control = GetFrameworkControl(hControl);
+            // Focus on no window, or on one that is not a control of this program.
+            if (control == null)
+                return;
 
-            // This branch matches only classes derived directly from TextBox. Plain TextBox and
-            // RichTextBox instances fall through to the checks that follow.
-            if (control.GetType().BaseType == typeof(TextBox))
+            // Text boxes and rich text boxes, and the classes derived from them, cut their
+            // selection.
+            if (control is TextBox)
             {
                 (control as TextBox).Cut();
 
             }
-            else if (control.GetType().BaseType == typeof(RichTextBox))
+            else if (control is RichTextBox)
             {
                 (control as RichTextBox).Cut();
             }
@@ -890,6 +894,8 @@ namespace Welvevio.DataRecall.UI
         {
             IntPtr hControl = Application.GetFocus();
             Control control = GetFrameworkControl(hControl);
+            if (control == null)
+                return;
 
             if (control.GetType().BaseType == typeof(TextBox))
             {
@@ -926,6 +932,8 @@ namespace Welvevio.DataRecall.UI
         {
             IntPtr hControl = Application.GetFocus();
             Control control = GetFrameworkControl(hControl);
+            if (control == null)
+                return;
 
             if (control.GetType().BaseType == typeof(TextBox))
             {
@@ -1080,8 +1088,7 @@ namespace Welvevio.DataRecall.UI
                         ActiveSyncForm frm = new ActiveSyncForm();
                         frm.ShowDialog();
                         // After the sync dialog, close and open are raised for the same document
-                        // so that views rebuild from any data the sync changed. This also hooks
-                        // the change handler again.
+                        // so that views rebuild from any data the sync changed.
                         _instance.OnDocumentClosed();
                         _instance.OnDocumentOpened();
                     }

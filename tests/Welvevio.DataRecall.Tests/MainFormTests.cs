@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -205,6 +208,96 @@ namespace Welvevio.DataRecall.Tests
                 App.CloseDocument();
             });
             Assert.Equal(new[] { 1, 1 }, pages);
+        }
+
+        /// <summary>A cell of a fixed height, drawn by BlockPrinter.</summary>
+        public class Block
+        {
+            public int Height;
+        }
+
+        /// <summary>Prints Block cells and keeps where each was drawn.</summary>
+        public class BlockPrinter : UI.Printing.IPrintCell
+        {
+            public readonly List<RectangleF> Drawn = new List<RectangleF>();
+
+            public float GetHeight(Graphics g, object item, Font font, int width)
+            {
+                return ((Block)item).Height;
+            }
+
+            public void PrintCell(object item, RectangleF bounds, Graphics g, Font font, Color back, Color front, UI.Printing.PrintingItem column)
+            {
+                Drawn.Add(bounds);
+            }
+        }
+
+        public class BlockRow
+        {
+            [UI.Printing.Print("Block", 100)]
+            public Block Cell { get; set; }
+        }
+
+        public class PictureRow
+        {
+            [UI.Printing.Print("Picture", 100)]
+            public Image Picture { get; set; }
+        }
+
+        public class FailingRow
+        {
+            [UI.Printing.Print("Fails", 100)]
+            public string Text { get { throw new InvalidOperationException(); } }
+        }
+
+        private static IEnumerable<BlockRow> Blocks(int count, int height)
+        {
+            for (int i = 0; i < count; i++)
+                yield return new BlockRow { Cell = new Block { Height = height } };
+        }
+
+        /// <summary>Prints the data to a preview, stopping at 10 pages; gives the number of pages
+        /// and the bottom margin.</summary>
+        private static int Preview(IEnumerable data, string[] headerLines, out int bottom)
+        {
+            UI.Printing.Printing printing = UI.Printing.Printing.Instance;
+            printing.HeaderLines = headerLines;
+            printing.Data = data;
+            PrintDocument document = (PrintDocument)typeof(UI.Printing.Printing)
+                .GetField("printDocument", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(printing);
+            int pages = 0, margin = 0;
+            PrintPageEventHandler count = (s, e) =>
+            {
+                margin = e.MarginBounds.Bottom;
+                if (++pages == 10)
+                    e.HasMorePages = false;
+            };
+            document.PrintPage += count;
+            document.PrintController = new PreviewPrintController();
+            try { document.Print(); }
+            finally { document.PrintPage -= count; }
+            bottom = margin;
+            return pages;
+        }
+
+        [Fact]
+        public void PrintingKeepsRowsAboveTheFooterAndEndsWhateverTheData()
+        {
+            Ui.Run(() =>
+            {
+                BlockPrinter printer = new BlockPrinter();
+                UI.Printing.Printing.Instance.RegisterPrinter(printer, typeof(Block));
+                int bottom;
+                Preview(Blocks(5, 300), null, out bottom);
+                Assert.Equal(5, printer.Drawn.Count);
+                Assert.All(printer.Drawn, cell => Assert.InRange(cell.Bottom, 0, bottom - 30));
+
+                Assert.Equal(3, Preview(Blocks(3, 10).ToList(), Enumerable.Repeat("header", 80).ToArray(), out bottom));
+                Assert.Equal(1, Preview(new BlockRow[0], null, out bottom));
+                Assert.Equal(1, Preview(new[] { new PictureRow() }, null, out bottom));
+                Ui.ExpectMessageBox("OK");
+                Assert.Equal(1, Preview(new[] { new FailingRow() }, null, out bottom));
+            });
         }
 
         [Fact]

@@ -34,7 +34,7 @@ namespace Welvevio.DataRecall.Tests
         }
 
         [Fact]
-        public void CopyAndPasteWorkOnTheFocusedTextBox()
+        public void CutCopyAndPasteWorkOnTheFocusedTextBox()
         {
             Ui.Run(() =>
             {
@@ -51,6 +51,13 @@ namespace Welvevio.DataRecall.Tests
                 App.Paste();
 
                 Assert.Equal("4711", target.Text);
+                source.Focus();
+                source.Select(0, 5);
+                App.Cut();
+                Assert.Equal("4711", source.Text);
+                target.Focus();
+                App.Paste();
+                Assert.Equal("4711card ", target.Text);
             });
         }
 

@@ -112,7 +112,7 @@ namespace Welvevio.DataRecall.UI.Printing
                     // position still moves on. Row cells are not clipped like this.
                     if (headerBounds.Right <= tableRight)
                     {
-                        e.Graphics.DrawString(printingItem.TitleText,PrintFont,headerTextBrush,headerBounds,cellStringFormat);
+                        e.Graphics.DrawString(printingItem.TitleText,HeaderFont,headerTextBrush,headerBounds,cellStringFormat);
                     }
                     currentXLocation += headerBounds.Width;
                 }
@@ -139,8 +139,10 @@ namespace Welvevio.DataRecall.UI.Printing
                 // rows once more.
                 if (CurrentRow <= curPrintedRow)
                     continue;
-                // last height in bottom page
-                if (currentRowOffset > e.MarginBounds.Bottom - 30)
+                // last height in bottom page: a row that would reach into the footer band goes to
+                // the next page, unless it is the first row on this page, which is drawn whatever
+                // its height so that every page prints at least one row.
+                if (currentRowOffset > StartOfRows && currentRowOffset + FindDataHeight(dataItem,e) > e.MarginBounds.Bottom - 30)
                     // to break
                 {
                     return;
@@ -176,8 +178,8 @@ namespace Welvevio.DataRecall.UI.Printing
             int RowHeight = FindDataHeight(DataItem,e);
             CellRect.Height = RowHeight;
             CellRect.Width = tableRight - CellRect.X;
-            SolidBrush CellRectBrush = new SolidBrush(RowsBackColor);
-            e.Graphics.FillRectangle(CellRectBrush,CellRect);
+            using (SolidBrush CellRectBrush = new SolidBrush(RowsBackColor))
+                e.Graphics.FillRectangle(CellRectBrush,CellRect);
 
             // print only columns marked Visible
             bool LeftDone = true;
@@ -304,9 +306,10 @@ namespace Welvevio.DataRecall.UI.Printing
             }
             catch(Exception ex)
             {
-                // A failure while drawing is shown in a message box and the page still goes out.
-                // No exception reaches the print job.
+                // A failure while drawing is shown in a message box and the page still goes out
+                // as the last one. No exception reaches the print job.
                 MessageBox.Show(ex.Message.ToString());
+                bDone = true;
             }
         }
 
@@ -472,13 +475,11 @@ namespace Welvevio.DataRecall.UI.Printing
             {
                 data = value;
                 var enu = data.GetEnumerator();
-                enu.Reset();
-                enu.MoveNext();
                 // Only the first item is used to build the columns, so every item is read through
-                // that item's type. An empty sequence leaves Current unset, and Current then
-                // throws. The collection is rebuilt each time Data is set, so any changes made to
+                // that item's type. An empty sequence has no item and gets no columns. The
+                // collection is rebuilt each time Data is set, so any changes made to
                 // PrintingCol before that are lost.
-                printingCol = new PrintingCol(enu.Current.GetType());
+                printingCol = new PrintingCol(enu.MoveNext() ? enu.Current.GetType() : typeof(object));
             }
         }
 
@@ -614,6 +615,10 @@ namespace Welvevio.DataRecall.UI.Printing
                 {
                     return false;
                 }
+                finally
+                {
+                    printPreviewDlg.Dispose();
+                }
                 return true;
             }
             // Printing directly shows no printer dialog and always returns true. Any exception
@@ -686,10 +691,8 @@ namespace Welvevio.DataRecall.UI.Printing
         /// <param name="type">the type to print</param>
         public void RegisterPrinter(IPrintCell Printer,Type type)
         {
-            // Hashtable.Add throws on a duplicate key, so registering a second printer for the
-            // same type throws instead of replacing the first. Creating a second ImageCellPrinter
-            // throws for the same reason.
-            s_CustomPintersCol.Add(type,Printer);
+            // A second printer for the same type replaces the first.
+            s_CustomPintersCol[type] = Printer;
         }
 
         #endregion
@@ -940,8 +943,8 @@ namespace Welvevio.DataRecall.UI.Printing
         {
             Image img = (Image)DataItem;
             // The row height is the pixel height of the image, whatever the column width. A null
-            // value throws here.
-            return img.Height;
+            // value takes no height.
+            return img == null ? 0 : img.Height;
         }
 
         /// <summary>
@@ -960,7 +963,8 @@ namespace Welvevio.DataRecall.UI.Printing
             // The image is shrunk by 1 on each side so it does not cover the grid lines, and it is
             // stretched to fill the cell.
             Bounds.Inflate(-1, -1);
-            g.DrawImage(img, Bounds);
+            if (img != null)
+                g.DrawImage(img, Bounds);
         }
 
         #endregion
